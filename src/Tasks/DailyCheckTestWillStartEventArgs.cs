@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void DailyCheckTestWillStartEventHandler(object sender, DailyCheckTestWillStartEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void DailyCheckWillStartEventHandler(object sender, DailyCheckWillStartEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void DidDisconnectEventHandler(object sender, DidDisconnectEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void DidFinishRemoteEventHandler(object sender, DidFinishRemoteEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void DidReceiveStatusEventHandler(object sender, DidReceiveStatusEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void DidStartRemoteEventHandler(object sender, DidStartRemoteEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void ExerciseDidFinishEventHandler(object sender, ExerciseDidFinishEventArgs e);
+}

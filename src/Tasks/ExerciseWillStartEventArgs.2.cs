@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void ExerciseWillStartEventHandler(object sender, ExerciseWillStartEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void HiddenPageReportEventHandler(object sender, HiddenPageReportEventArgs e);
+}

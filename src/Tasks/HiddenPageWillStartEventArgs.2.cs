@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void HiddenPageWillStartEventHandler(object sender, HiddenPageWillStartEventArgs e);
+}

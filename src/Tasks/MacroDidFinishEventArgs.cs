@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void MacroDidFinishEventHandler(object sender, MacroDidFinishEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void ProgressDidFinishEventHandler(object sender, ProgressDidFinishEventArgs e);
+}

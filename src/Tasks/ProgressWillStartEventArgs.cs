@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void ProgressWillStartEventHandler(object sender, ProgressWillStartEventArgs e);
+}

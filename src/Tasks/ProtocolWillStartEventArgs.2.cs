@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void ProtocolWillStartEventHandler(object sender, ProtocolWillStartEventArgs e);
+}

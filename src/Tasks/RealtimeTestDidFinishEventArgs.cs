@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void RealtimeTestDidFinishEventHandler(object sender, RealtimeTestDidFinishEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace MaskFit.Tasks
+{
+    public delegate void RealtimeWillStartEventHandler(object sender, RealtimeWillStartEventArgs e);
+}
