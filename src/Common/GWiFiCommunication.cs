@@ -140,7 +140,7 @@ namespace MaskFit.Common
         /// <summary>
         /// Constructor
         /// </summary>
-        public GWiFiCommunication(PCToolSettings pcToolSettings, Json.Object jObj)
+        public GWiFiCommunication(PCToolSettings pcToolSettings, Models.Json.Object jObj)
             : base(jObj)
         {
             // Generator IP

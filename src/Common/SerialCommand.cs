@@ -4,7 +4,6 @@ using System.IO.Ports;
 using System.Threading;
 using MaskFit.Models.Configuration;
 using MaskFit.Models.Settings;
-using MaskFit.MCC;
 
 namespace MaskFit.Common
 {

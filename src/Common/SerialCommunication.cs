@@ -99,7 +99,7 @@ namespace MaskFit.Common
                         currentBuffer.Length += bytesRead;
 
                         // see if we got an escape
-                        int escIndex = Array.LastIndexOf<byte>(currentBuffer.Bytes, 0x1B, currentBuffer.Offset + currentBuffer.Length, bytesRead);
+                        int escIndex = System.Array.LastIndexOf<byte>(currentBuffer.Bytes, 0x1B, currentBuffer.Offset + currentBuffer.Length, bytesRead);
                         lock (_lines)
                         {
                             // An escape drops everything up to and including it, held bytes too. A
@@ -122,7 +122,7 @@ namespace MaskFit.Common
                             int lfIndex = -1;
                             // A carriage return (0x0D) ends a line, and a line feed directly after
                             // it is consumed as well.
-                            while ((lfIndex = Array.IndexOf<byte>(currentBuffer.Bytes, 0xD, offset, bytesRead)) >= 0)
+                            while ((lfIndex = System.Array.IndexOf<byte>(currentBuffer.Bytes, 0xD, offset, bytesRead)) >= 0)
                             {
                                 int relativeLfIndex = lfIndex - currentBuffer.Offset;
                                 int lineBytes = nextCurrentBuffer.Length + relativeLfIndex;

@@ -6,7 +6,6 @@ namespace MaskFit.Common {
     using System.Text;
     using System.Xml.Serialization;
     using MaskFit.Models;
-    using MaskFit.Models.Announcement;
     using MaskFit.Models.Extensions;
     using MaskFit.Models.Settings;
     using Microsoft.WindowsCE.Forms;

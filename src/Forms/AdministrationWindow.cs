@@ -5,12 +5,8 @@ using Microsoft.WindowsCE.Forms;
 using MaskFit.Models;
 using MaskFit.Models.Database;
 using MaskFit.Properties;
-using MaskFit.Db;
-using MaskFit._3MSQLiteLib;
 using MaskFit.Forms.Setup;
-using MaskFit.Models.TestProtocol;
 using MaskFit.Forms.Database;
-using MaskFit.Utils;
 using MaskFit.Tasks;
 
 

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using MaskFit.Models.Settings;
 using MaskFit.CustomControls;
 using MaskFit.Models;
-using MaskFit.Models.Data;
-using MaskFit.Models.Security;
 
 namespace MaskFit.Forms
 {

@@ -70,7 +70,7 @@ namespace MaskFit.Forms {
 			label12.Text 		= MaskFit.Properties.Resources.UNIT_Second;		
 			label13.Text 		= MaskFit.Properties.Resources.PRNL_PassLevel;
 			
-			Database currDatabase = MaskFit.Models.AppStatus.Current.SelectedDatabase;
+			Models.Database.Database currDatabase = MaskFit.Models.AppStatus.Current.SelectedDatabase;
 			// LocalId "1041" selects pass-level mode: a typed pass level, the N95 checkbox and the
 			// leak rate row. Any other id selects a respirator from the list and hides the leak
 			// rate row.
@@ -148,7 +148,7 @@ namespace MaskFit.Forms {
 			InputPanel ip = new InputPanel();
 			ip.SetInputPanel(20,180);
 		}
-		private void setItems(Database currDatabase) {		// only reads Database (passed in)
+		private void setItems(Models.Database.Database currDatabase) {		// only reads Database (passed in)
 			respiratorListComboBox.DataSource = createDataSource(currDatabase.Respirator_Data);
 			respiratorListComboBox.ValueMember = "DisplayName";
 			
@@ -167,7 +167,7 @@ namespace MaskFit.Forms {
 		/// </summary>
 		private void respiratorListComboBox_SelectedIndexChanged(object sender, EventArgs e) {
 			int index = respiratorListComboBox.SelectedIndex;
-			Database currDatabase = AppStatus.Current.SelectedDatabase;
+			Models.Database.Database currDatabase = AppStatus.Current.SelectedDatabase;
 			if (index > 0 && index <= currDatabase.Respirator_Data.Count) {
 				Respirator respirator = currDatabase.Respirator_Data[0];
 				// The list is sorted by DisplayName while Respirator_Data is not, so the match is
@@ -252,7 +252,7 @@ namespace MaskFit.Forms {
 				progressBar1.Visible 	= true;
 				
 				AppStatus status 			= AppStatus.Current;		// AppStatus object
-				Database currTestDatabase 	= status.SelectedDatabase;	// Database object
+				Models.Database.Database currTestDatabase 	= status.SelectedDatabase;	// Database object
 				Settings settings 			= Settings.Instance;
 				
 				// The first person in the database is always used as the subject of a fit check.
@@ -610,7 +610,7 @@ namespace MaskFit.Forms {
 
 			FitTest fitTest = protocol.GetFitTest();
 			AppStatus status = AppStatus.Current;
-			Database currDatabase = status.SelectedDatabase;
+			Models.Database.Database currDatabase = status.SelectedDatabase;
 			try
 			{
 				string SaveLeakLabel = "";

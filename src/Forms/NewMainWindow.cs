@@ -13,7 +13,6 @@ namespace MaskFit.Forms
     using MaskFit.Models.Database;
     using MaskFit.Models.Settings;
     using MaskFit.Models;
-    using MaskFit.Forms.Nebulizer;
     using MaskFit.Properties;
     using MaskFit.Tasks;
 	using System.Runtime.InteropServices;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using MaskFit.Models.Settings;
-using MaskFit.Models.Sounds;
 using MaskFit.CustomControls;
 using MaskFit.Tasks;
 

@@ -282,7 +282,7 @@ namespace MaskFit.Forms
 
             // SelectedDatabase may be null; updateDatabaseName then shows the NoDatabaseSelected
             // text instead of a name.
-            Database database = AppStatus.Current.SelectedDatabase;
+            Models.Database.Database database = AppStatus.Current.SelectedDatabase;
             this.updateDatabaseName(database);
 
 			// Keeps the soft input panel from being shown on this menu.
@@ -309,7 +309,7 @@ namespace MaskFit.Forms
 			DateTimelabel.Text = e.DateTime;
 		}
 
-		private void updateDatabaseName(Database newDatabase)
+		private void updateDatabaseName(Models.Database.Database newDatabase)
 		{
 			string dbName;
 			if (newDatabase != null)

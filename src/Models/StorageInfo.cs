@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using MaskFit.Models.Json;
+using String = System.String;
 
 namespace MaskFit.Models
 {

@@ -1,7 +1,6 @@
 using MaskFit.Common;
 using MaskFit.Forms;
 using MaskFit.Models.Configuration;
-using MaskFit.Models.Geometry;
 using MaskFit.Models.Settings;
 using MaskFit.Properties;
 using System;

@@ -4,19 +4,10 @@ using System.Linq;
 using System.Windows.Forms;
 using MaskFit.Models.Database;
 using MaskFit.Common;
-using MaskFit.Forms.Controls;
-using MaskFit.Forms.Misc;
 using MaskFit.Tasks;
 using MaskFit.Models;
-using MaskFit.ManagedApi.Devices;
-using MaskFit.Devices;
 using MaskFit.Models.Database;
-using MaskFit.Forms.Actions;
-using MaskFit.Forms.Jobs;
-using MaskFit.Forms.Menu;
 using MaskFit.CustomControls;
-using MaskFit.Tasks.ManagedApi;
-using MaskFit.Tasks.MaskFit;
 using MaskFit.Models.Settings;
 
 namespace MaskFit.Forms.Activities
@@ -143,11 +134,11 @@ namespace MaskFit.Forms.Activities
                     case 1:
                         // Display names are cut to 30 characters by StrCut to fit the narrow
                         // column.
-                        tlCell.GetLabel(0).Text = Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise1), 30);
+                        tlCell.GetLabel(0).Text = MaskFit.Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise1), 30);
                         break;
 
                     case 2:
-                        tlCell.GetLabel(0).Text = Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise2), 30);
+                        tlCell.GetLabel(0).Text = MaskFit.Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise2), 30);
                         break;
 
                     case 3:
@@ -164,7 +155,7 @@ namespace MaskFit.Forms.Activities
                                 tlCell.GetLabel(0).Font = new Font("Segoe UI", 8, FontStyle.Bold);
                             }
                         }
-                        tlCell.GetLabel(0).Text = Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise3), 30);
+                        tlCell.GetLabel(0).Text = MaskFit.Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise3), 30);
                         break;
 
                     case 4:
@@ -179,15 +170,15 @@ namespace MaskFit.Forms.Activities
                                 tlCell.GetLabel(0).Font = new Font("Segoe UI", 8, FontStyle.Bold);
                             }
                         }
-                        tlCell.GetLabel(0).Text = Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise4), 30);
+                        tlCell.GetLabel(0).Text = MaskFit.Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise4), 30);
                         break;
 
                     case 5:
-                        tlCell.GetLabel(0).Text = Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise5), 30);
+                        tlCell.GetLabel(0).Text = MaskFit.Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise5), 30);
                         break;
 
                     case 6:
-                        tlCell.GetLabel(0).Text = Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise6), 30);
+                        tlCell.GetLabel(0).Text = MaskFit.Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise6), 30);
                         break;
 
                     case 7:
@@ -197,11 +188,11 @@ namespace MaskFit.Forms.Activities
                         {
                             tlCell.GetLabel(0).Font = new Font("Segoe UI", 7, FontStyle.Bold);
                         }
-                        tlCell.GetLabel(0).Text = Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise7), 30);
+                        tlCell.GetLabel(0).Text = MaskFit.Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise7), 30);
                         break;
 
                     case 8:
-                        tlCell.GetLabel(0).Text = Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise8), 30);
+                        tlCell.GetLabel(0).Text = MaskFit.Common.Utils.StrCut(Tasks.Exercise.DisplayNameForExercise(_lastestFitTestResult.Exercise8), 30);
                         break;
 
                     case 9:

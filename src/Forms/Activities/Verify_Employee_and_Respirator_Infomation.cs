@@ -19,24 +19,6 @@ namespace MaskFit.Forms.Activities
     /// </summary>
     public class Verify_Employee_and_Respirator_Infomation : Form, IStopFormOwner
     {
-        /// <summary>
-        /// Record of one test for export, filled by Datachg from the last fit test and passed to
-        /// Result_s. The arrays are indexed by zero-based exercise position.
-        /// </summary>
-        [Serializable]
-        public struct Result
-        {
-            public string	TestDate;			/* Date of test */
-            public string	TestTime;			/* Time of test */
-            public string	Name;				/* Person name */
-            public string	Mask;				/* Mask name */
-            public string	MaskSize;			/* Mask size */
-            public double[] ASample;			/* A sample value */
-            public double[] MSample;			/* M sample value */
-            public double[] FitFactor;			/* Fit factor */
-            public double[] Leak;				/* Leak */
-            public double[] PFactor;			/* PFactor */
-        }
         //--------------------------------------
         // Private Constants
         //--------------------------------------

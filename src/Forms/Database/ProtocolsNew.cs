@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using MaskFit.Tasks;
 using MaskFit.CustomControls;
-using MaskFit.Utilities;
-using MaskFit.Exceptions;
 using MaskFit.Models;
 using MaskFit.Models.Database;
 using MaskFit.Properties;

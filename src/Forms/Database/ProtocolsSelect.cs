@@ -8,7 +8,6 @@ using MaskFit.Properties;
 using MaskFit.Tasks;
 using MaskFit.CustomControls;
 using MaskFit.Forms.Common;
-using PV_Library;
 
 namespace MaskFit.Forms.Database
 {
@@ -62,7 +61,7 @@ namespace MaskFit.Forms.Database
                 throw new ArgumentException("SelectedDatabase == null");
             }
             Models.Settings.Settings setting = Models.Settings.Settings.Instance;
-            DateFormat dis_DateFormat = DateAndTime.ToActualDateFormat(setting.DateAndTime.DateFormat);
+            string dis_DateFormat = DateAndTime.ToActualDateFormat(setting.DateAndTime.DateFormat);
             operatorTextBox.Text = status.Operator;
             operatorTextBox.ReadOnly = false;
             protocolTextBox.ReadOnly = true;
@@ -494,7 +493,7 @@ namespace MaskFit.Forms.Database
 
                 protocolTextBox.Text = selectedData.ProtocolName;
                 Models.Settings.Settings setting = Models.Settings.Settings.Instance;
-                DateFormat dis_DateFormat = DateAndTime.ToActualDateFormat(setting.DateAndTime.DateFormat);
+                string dis_DateFormat = DateAndTime.ToActualDateFormat(setting.DateAndTime.DateFormat);
                 // AddMonths keeps the day of the month where it can. Period 12 gives the same day
                 // one year later. A 31st plus one month lands on the last day of a shorter month.
                 setDate = DateTime.Today.AddMonths(dueDateLimit);
@@ -557,7 +556,7 @@ namespace MaskFit.Forms.Database
                 return;
             }
             Models.Settings.Settings setting = Models.Settings.Settings.Instance;
-            DateFormat dis_DateFormat = DateAndTime.ToActualDateFormat(setting.DateAndTime.DateFormat);
+            string dis_DateFormat = DateAndTime.ToActualDateFormat(setting.DateAndTime.DateFormat);
 
             // The first time through, the comparison base is seeded from setDate. After that it is
             // the calendar's previous selection, stored at the end of this handler.

@@ -11,7 +11,6 @@ using MaskFit.Tasks;
 using MaskFit.CustomControls;
 using MaskFit.Models.Database;
 using MaskFit.Models.Settings;
-using MaskFit.Models.Validation;
 
 namespace MaskFit.Forms.Database
 {

@@ -6,7 +6,7 @@ namespace MaskFit.Forms.Hidden
 {
     using CustomControls;
 
-    using Common;
+    using MaskFit.Common;
     using Tasks;
 
     public class HiddenPage : Form

@@ -13,6 +13,7 @@ using MaskFit.Tasks;
 
 namespace MaskFit.Forms.Setup
 {
+    using Database = MaskFit.Models.Database.Database;
     /// <summary>
     /// Maintenance screen for the stored databases. Copy, Clean Copy, Statistics and Delete act on
     /// the list entry. Save and Save As act on the application's selected database.

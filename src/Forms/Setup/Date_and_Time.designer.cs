@@ -318,7 +318,7 @@ namespace MaskFit.Forms.Setup
             date = date + hour.ToString("00") + ",";
             date = date + min.ToString("00") + ",";
             date = date + sec.ToString("00");
-            Common.SerialCommand.Instance.DateAndTime(date);
+            MaskFit.Common.SerialCommand.Instance.DateAndTime(date);
             if (dateFormatListBox.SelectedIndex >= 0)
             {
                 string _dateFormat = (String)dateFormatListBox.SelectedItem;

@@ -245,7 +245,7 @@ namespace MaskFit.Forms.Setup
 
 			string oldLangID = Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\MUI", "CurLang", "").ToString();
 			string newLangID = languageComboBox.SelectedValue.ToString();
-			SortedList<uint, string> scalLanguages = Config.Instance.GetCalLanguages();
+			List<LanguageList> scalLanguages = Config.Instance.GetCalLanguages();
 
 			// The separators are rewritten only when the chosen language differs from the registry
 			// value. They are set to "," for list and thousands and "." for decimal.

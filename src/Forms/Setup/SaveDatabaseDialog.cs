@@ -9,6 +9,7 @@ using MaskFit.Common;
 
 namespace MaskFit.Forms.Setup
 {
+    using Database = MaskFit.Models.Database.Database;
     public class SaveDatabaseDialog : MaskFitForm
     {
         const string connectorForModifiedDatabaseName = "_";

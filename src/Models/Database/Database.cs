@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using MaskFit.Models.Json;
+using String = System.String;
 using MaskFit.Common;
 
 namespace MaskFit.Models.Database

@@ -6,6 +6,7 @@ using MaskFit.Common;
 using MaskFit.Models.Json;
 using MaskFit.Properties;
 using MaskFit.Models.Settings;
+using String = System.String;
 
 namespace MaskFit.Models.Database
 {

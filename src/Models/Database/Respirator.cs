@@ -59,7 +59,7 @@ namespace MaskFit.Models.Database
             get
             {
                 // Empty whenever Manufacturer is empty, even if the other fields are set.
-                if (String.IsNullOrEmpty(this.Manufacturer))
+                if (string.IsNullOrEmpty(this.Manufacturer))
                 {
                     return "";
                 }

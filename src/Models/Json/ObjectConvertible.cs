@@ -5,6 +5,6 @@ namespace MaskFit.Models.Json
     /// </summary>
     public interface ObjectConvertible
     {
-        object JsonObject { get; }
+        Object JsonObject { get; }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using MaskFit.Models.Configuration;
 using MaskFit.Models.Json;
+using String = System.String;
 
 namespace MaskFit.Models.Settings
 {

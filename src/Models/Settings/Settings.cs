@@ -179,7 +179,7 @@ namespace MaskFit.Models.Settings
                             VersionSettings vs = new VersionSettings(jsonObject);
 
                             // if this is a previous version, check for old sample times
-                            if (String.Compare(vs.VersionName, "Version 2.1.0".Substring(8, 5)) == -1)
+                            if (string.Compare(vs.VersionName, "Version 2.1.0".Substring(8, 5)) == -1)
                             {
                                 // Older files get 12 for the min, zero and max purge times and 20
                                 // for the zero and max sample times, whatever they held.

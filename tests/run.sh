@@ -1,0 +1,7 @@
+#!/bin/bash
+# Builds and runs the tests under Xvfb with the environment the program runs in (see README).
+set -euo pipefail
+cd "$(dirname "$0")/.."
+export MONO_IOMAP=all LANG=C.UTF-8 LC_ALL=C.UTF-8
+export LD_PRELOAD="$PWD/stubs/libptyshim.so"
+xvfb-run -a dotnet test tests/MaskFit.Tests/MaskFit.Tests.csproj -c Release --logger "console;verbosity=normal" "$@"
