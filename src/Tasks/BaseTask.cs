@@ -57,8 +57,10 @@ namespace MaskFit.Tasks
         protected BaseTask()
         {
             // InvokeAsync posts through this control, so DidTerminate handlers run on whichever
-            // thread constructed the task.
+            // thread constructed the task. Its handle is made here, on that thread, because
+            // BeginInvoke needs one.
             uiControl = new Control();
+            var handle = uiControl.Handle;
         }
 
         protected System.Windows.Forms.Control uiControl;

@@ -4,8 +4,6 @@ using MaskFit.Properties;
 
 namespace MaskFit.Tasks
 {
-    public delegate void SendUDPReportEventHandler(object sender, SendUDPReportEventArgs e);
-
     public class MacroDidFinishEventArgs : EventArgs
     { }
 
@@ -15,10 +13,6 @@ namespace MaskFit.Tasks
         public string ExNo { get; set; }
         public string ProgressLabel { get; set; }
     }
-
-    public delegate void MacroDidFinishEventHandler(object sender, MacroDidFinishEventArgs e);
-
-    public delegate void DidUpdateStatusEventHandler(object sender, DidUpdateStatusEventArgs e);
 
     /// <summary>
     /// Runs a macro. Each exercise passes through ambient purge, ambient sample, mask purge and
@@ -495,10 +489,5 @@ namespace MaskFit.Tasks
     public class SendFCommandEventArgs : EventArgs
     {
         public string Report { get; set; }
-    }
-
-    public class TaskDidTerminateEventArgs : EventArgs
-    {
-        public Exception Exception { get; set; }
     }
 }

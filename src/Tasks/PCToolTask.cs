@@ -105,6 +105,14 @@ namespace MaskFit.Tasks
             }
         }
 
+        /// <summary>
+        /// The values IsState returns on WiFi, in the order of WiFiCommunication.WiFiState.
+        /// </summary>
+        public static class ConnectionStatus
+        {
+            public const int Closed = 0, ReadyWifiConnect = 1, WifiConnected = 2, SocketOpenTCP = 3, MaskConnected = 4;
+        }
+
         private ICommunication _comm;
         private bool _keepingSerialCommand;
         private bool _recvedRemoteCommand;
@@ -938,9 +946,9 @@ namespace MaskFit.Tasks
                 var val = Settings.Instance.GlobalSettings;
                 if (val.GeneratorON)
                 {
-                    var task = NebulizerTask.Instance;
+                    var task1 = NebulizerTask.Instance;
 
-                    task.Reset(true);
+                    task1.Reset(true);
                 }
 
                 if (_isMacroRunning)

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using MaskFit.Models;
+using Settings = MaskFit.Models.Settings;
 
 namespace MaskFit.Tasks {
 	/// <summary>
@@ -12,6 +13,19 @@ namespace MaskFit.Tasks {
 			FitFactor = 0,
 			AmbientParticle = 1,
 			RealtimeParticle = 2
+		}
+
+		/// <summary>
+		/// ProgressTask.Phase values that startTask sets for each test.
+		/// </summary>
+		public static class FFPhase {
+			public const int AmbientPurge = 1, AmbientOne = 2, MaskPurge = 3, MaskSample = 4;
+		}
+		public static class APPhase {
+			public const int AmbientPurge = 5, AmbientSample = 6;
+		}
+		public static class RTPPhase {
+			public const int MaskPurge = 3, MaskSample = 4;
 		}
 
 		public event RealtimeWillStartEventHandler RealtimeWillStart;

@@ -1,0 +1,7 @@
+namespace MaskFit.Tasks
+{
+    public class ErrorIndicationEventArgs : System.EventArgs
+    {
+        public ErrorIndicationState ErrorIndicationState { get; set; }
+    }
+}

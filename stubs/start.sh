@@ -1,0 +1,41 @@
+#!/bin/bash
+# Starts the program on this machine with its stand-ins (see README):
+#   the controller board on COM1, a pty pair for the PC-tool serial link (COM2; the PC-tool stand-in
+#   opens run/COM2-pc), the aerosol-generator listener on 127.0.0.1, the SD-card and USB folders and the
+#   power-switch file; then runs MaskFit.exe with mono (under xvfb-run when no DISPLAY is set) and stops
+#   what it started when the program exits.
+# Usage: bash stubs/start.sh [board.py settings, e.g. --ambient=3000 --fitfactor=200]
+set -euo pipefail
+root=$(cd "$(dirname "$0")/.." && pwd)
+run=${MASKFIT_RUN:-$root/run}
+exe=$root/src/bin/Release/net48/MaskFit.exe
+mkdir -p "$run"
+
+[ -f "$root/stubs/libptyshim.so" ] || bash "$root/stubs/build.sh"
+[ -f "$exe" ] || dotnet build "$root/src/MaskFit.csproj" -c Release
+
+pids=()
+cleanup() { for p in "${pids[@]}"; do kill "$p" 2>/dev/null || true; done; }
+trap cleanup EXIT
+
+# SD card, USB stick and the power switch (1 released, 0 pressed).
+mkdir -p /Storage_Card "/Hard Disk" "$run/printer"
+export MASKFIT_POWSW=${MASKFIT_POWSW:-$run/powsw}
+export MASKFIT_PRINTER_DIR=${MASKFIT_PRINTER_DIR:-$run/printer}
+echo 1 > "$MASKFIT_POWSW"
+
+pids+=("$(bash "$root/stubs/board-line.sh" "$run" "$@")")
+rm -f "$run/COM2" "$run/COM2-pc"
+socat pty,raw,echo=0,link="$run/COM2" pty,raw,echo=0,link="$run/COM2-pc" & pids+=($!)
+python3 "$root/stubs/generator.py" --port "${GENERATOR_PORT:-5001}" >"$run/generator.log" 2>&1 & pids+=($!)
+for _ in $(seq 1 100); do [ -e "$run/COM2" ] && break; sleep 0.05; done
+
+export MONO_IOMAP=all LANG=C.UTF-8 LC_ALL=C.UTF-8
+export LD_PRELOAD=$root/stubs/libptyshim.so
+export PATH=$root/stubs:$PATH
+cd "$run"
+if [ -n "${DISPLAY:-}" ]; then
+  mono "$exe"
+else
+  xvfb-run -a -s "-screen 0 800x480x24" mono "$exe"
+fi
