@@ -1,9 +1,9 @@
 #!/bin/bash
 # Starts the program on this machine with its stand-ins (see README):
 #   the controller board on COM1, a pty pair for the PC-tool serial link (COM2; the PC-tool stand-in
-#   opens run/COM2-pc), the aerosol-generator listener on 127.0.0.1, the SD-card and USB folders and the
-#   power-switch file; then runs MaskFit.exe with mono (under xvfb-run when no DISPLAY is set) and stops
-#   what it started when the program exits.
+#   stubs/pctool.py opens run/COM2-pc), the WiFi module on COM3, the aerosol-generator listener on
+#   127.0.0.1, the SD-card and USB folders and the power-switch file; then runs MaskFit.exe with mono
+#   (under xvfb-run when no DISPLAY is set) and stops what it started when the program exits.
 # Usage: bash stubs/start.sh [board.py settings, e.g. --ambient=3000 --fitfactor=200]
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
@@ -11,7 +11,7 @@ run=${MASKFIT_RUN:-$root/run}
 exe=$root/src/bin/Release/net48/MaskFit.exe
 mkdir -p "$run"
 
-[ -f "$root/stubs/libptyshim.so" ] || bash "$root/stubs/build.sh"
+[ -f "$root/stubs/libptyshim.so" ] && [ -f "$root/stubs/libiphlpapi.so" ] || bash "$root/stubs/build.sh"
 [ -f "$exe" ] || dotnet build "$root/src/MaskFit.csproj" -c Release
 
 pids=()
@@ -25,6 +25,7 @@ export MASKFIT_PRINTER_DIR=${MASKFIT_PRINTER_DIR:-$run/printer}
 echo 1 > "$MASKFIT_POWSW"
 
 pids+=("$(bash "$root/stubs/board-line.sh" "$run" "$@")")
+pids+=("$(bash "$root/stubs/wifi-line.sh" "$run")")
 rm -f "$run/COM2" "$run/COM2-pc"
 socat pty,raw,echo=0,link="$run/COM2" pty,raw,echo=0,link="$run/COM2-pc" & pids+=($!)
 python3 "$root/stubs/generator.py" --port "${GENERATOR_PORT:-5001}" >"$run/generator.log" 2>&1 & pids+=($!)
@@ -32,6 +33,7 @@ for _ in $(seq 1 100); do [ -e "$run/COM2" ] && break; sleep 0.05; done
 
 export MONO_IOMAP=all LANG=C.UTF-8 LC_ALL=C.UTF-8
 export LD_PRELOAD=$root/stubs/libptyshim.so
+export LD_LIBRARY_PATH=$root/stubs${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}   # libiphlpapi.so for iphlpapi.dll
 export PATH=$root/stubs:$PATH
 cd "$run"
 if [ -n "${DISPLAY:-}" ]; then

@@ -267,7 +267,7 @@ namespace MaskFit.Common
             int rowsize = Marshal.SizeOf(typeof(MIB_IPADDRROW));
             // The table starts with a 4-byte row count, and the rows follow right after it.
             int rowCount = Marshal.ReadInt32(buf);
-            IntPtr temprow = (IntPtr)((int)buf + 4);
+            IntPtr temprow = (IntPtr)((long)buf + 4);
             for (int count = 0; count < rowCount; count++)
             {
                 IntPtr temprow2 = (IntPtr)(temprow + count * rowsize);

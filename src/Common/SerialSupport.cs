@@ -1,6 +1,8 @@
 using System;
 using System.IO.Ports;
+using System.Reflection;
 using System.Text;
+using System.Threading;
 
 using MaskFit.Models.Json;
 
@@ -189,6 +191,25 @@ namespace MaskFit.Common
         public void AddDataReceivedHandler(SerialDataReceivedEventHandler eh)
         {
             _serialPort.DataReceived += eh;
+            // Mono never raises DataReceived: one reader thread per port raises it while bytes wait and the port is open.
+            if (_receiveThread == null && OnDataReceived != null)
+                (_receiveThread = new Thread(raiseDataReceived) { IsBackground = true }).Start();
+        }
+
+        private Thread _receiveThread;
+        private static readonly MethodInfo OnDataReceived = typeof(SerialPort).GetMethod("OnDataReceived",
+            BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(SerialDataReceivedEventArgs) }, null);
+
+        private void raiseDataReceived()
+        {
+            var args = new object[] { Activator.CreateInstance(typeof(SerialDataReceivedEventArgs),
+                BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { SerialData.Chars }, null) };
+            while (_serialPort.IsOpen)
+            {
+                try { if (_serialPort.BytesToRead > 0) OnDataReceived.Invoke(_serialPort, args); }
+                catch (Exception) { }
+                Thread.Sleep(10);
+            }
         }
 
         public void RemoveDataReceivedHandler(SerialDataReceivedEventHandler eh)

@@ -874,6 +874,7 @@ public class NewMainWindow : Form
 		}
 	}
 
+#if ADMIN_SETTINGS // wired to no button; FrmPassword and Admin_Settings are not in this tree
 	private void administratorButtonUK_Click(object sender, EventArgs e)
 	{
 		if ( FormUtils.IsDisableClick() == true)
@@ -902,6 +903,7 @@ public class NewMainWindow : Form
 			}
 		}
 	}
+#endif
 
 	private void setupButton_Click(object sender, EventArgs e)
 	{

@@ -17,12 +17,12 @@ namespace MaskFit.Forms.Activities
 			this.titleBarLabel.Text = Properties.Resources.CAP_BrandName;
 	        this.messageLabel.Text = Properties.Resources.MSG_WantToValidate;
 	        this.yesButton.Text = Properties.Resources.BTN_Yes;
-	        this.yesButton.BackColor = Models.Globals.ButtonDefaultBackColor;
-			this.yesButton.ForeColor = Models.Globals.ButtonDefaultForeColor;
+	        this.yesButton.BackColor = Globals.ButtonDefaultBackColor;
+			this.yesButton.ForeColor = Globals.ButtonDefaultForeColor;
 		
 	        this.noButton.Text = Properties.Resources.BTN_No;
-	        this.noButton.BackColor = Models.Globals.ButtonDefaultBackColor;
-			this.noButton.ForeColor = Models.Globals.ButtonDefaultForeColor;
+	        this.noButton.BackColor = Globals.ButtonDefaultBackColor;
+			this.noButton.ForeColor = Globals.ButtonDefaultForeColor;
 
 			/// 日付・時刻のタイマーを起動
 			_datetimetask = new Tasks.DateTimeTask();
@@ -30,7 +30,7 @@ namespace MaskFit.Forms.Activities
 			_datetimetask.Start();
 
 			/// 表示移行の時刻を記憶
-			Utils.FormUtils.setDisplayStartTime();
+			FormUtils.setDisplayStartTime();
 		}
 		
 		/// <summary>日付・時刻の更新
@@ -46,7 +46,7 @@ namespace MaskFit.Forms.Activities
 			_datetimetask = null;
 
 			// 終了時刻を記憶
-			Utils.FormUtils.setDisplayStartTime();
+			FormUtils.setDisplayStartTime();
 		}
 	}
 }

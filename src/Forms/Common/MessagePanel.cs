@@ -74,7 +74,7 @@ namespace MaskFit.Forms.Common
 
             // Called here and again in OnClosed, so it runs both when a panel is created and when
             // it closes.
-            MaskFit.Forms.Common.FormUtils.setDisplayStartTime();
+            FormUtils.setDisplayStartTime();
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace MaskFit.Forms.Common
         /// </summary>
         private void setupWindowCenter()
         {
-            MaskFit.Forms.Common.FormUtils.SetupWindowCenter(this);
+            FormUtils.SetupWindowCenter(this);
         }
 
         public static DialogResult Show(string message)
@@ -407,7 +407,7 @@ namespace MaskFit.Forms.Common
         protected override void OnClosed(EventArgs e)
         {
             // Repeats the constructor's setDisplayStartTime call when the panel closes.
-            MaskFit.Forms.Common.FormUtils.setDisplayStartTime();
+            FormUtils.setDisplayStartTime();
         }
     }
 }

@@ -141,7 +141,7 @@ namespace MaskFit.Forms.Hidden
             settings.ValidationCheckSettings.MaxMaskPurgeTime = (int)_Max_MaskPurgeUpDown.Value;
             settings.ValidationCheckSettings.MaxMaskSampleTime = (int)_Max_MaskSampleUpDown.Value;
             settings.ValidationCheckSettings.ModelSel = _MODcheckBox.Checked;
-            MaskFit.Forms.Hidden.FormUtils.Save(settings, true);
+            FormUtils.Save(settings, true);
         }
 
         private void exitButton_Click_1(object sender, System.EventArgs e)

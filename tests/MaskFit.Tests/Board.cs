@@ -1,0 +1,76 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using MaskFit.Models.Json;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MaskFit.Tests
+{
+    /// <summary>The controller-board stand-in on COM1 in the test's working folder, shared by every test
+    /// that reaches SerialCommand (a process-wide singleton), and the SD-card folder.</summary>
+    public class BoardFixture : IDisposable
+    {
+        public static readonly string Root = FindRoot();
+        public readonly string StateFile = Path.GetFullPath("board-state.json");
+        public readonly string ControlFile = Path.GetFullPath("board-control.json");
+        readonly int _pid;
+
+        public BoardFixture()
+        {
+            Directory.CreateDirectory("/Storage_Card");
+            File.WriteAllText(ControlFile, "{}");
+            var psi = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, "stubs", "board-line.sh") + "\" \"" + Environment.CurrentDirectory + "\"")
+            { UseShellExecute = false, RedirectStandardOutput = true };
+            psi.EnvironmentVariables["BOARD_STATE"] = StateFile;
+            psi.EnvironmentVariables["BOARD_CONTROL"] = ControlFile;
+            using (var p = Process.Start(psi))
+            {
+                _pid = int.Parse(p.StandardOutput.ReadLine().Trim());
+                p.WaitForExit();
+            }
+        }
+
+        /// <summary>Overrides board settings (board.py names, e.g. "fitfactor") while the line runs.</summary>
+        public void Set(string json)
+        {
+            File.WriteAllText(ControlFile, json);
+            File.SetLastWriteTimeUtc(ControlFile, DateTime.UtcNow.AddSeconds(1));
+        }
+
+        public Value State { get { return Value.Parse(File.ReadAllText(StateFile)); } }
+
+        public void Dispose()
+        {
+            try { Process.GetProcessById(_pid).Kill(); } catch (Exception) { }
+        }
+
+        static string FindRoot()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(dir.FullName, "stubs")))
+                dir = dir.Parent;
+            return dir.FullName;
+        }
+
+        /// <summary>Runs this thread's message queue (where the tasks post their events) until done.</summary>
+        public static bool PumpUntil(Func<bool> done, int timeoutMs)
+        {
+            var sw = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (sw.ElapsedMilliseconds > timeoutMs)
+                    return false;
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+    }
+
+    [CollectionDefinition("board")]
+    public class BoardCollection : ICollectionFixture<BoardFixture> { }
+}
