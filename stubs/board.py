@@ -15,6 +15,7 @@
 #   ldt pumpt spumpt        starting hour counters
 #   hour_seconds            real seconds per counted hour (default 3600)
 #   echo        1: echo each received line before its reply until ECHO0 (default 1)
+#   mute        1: the board takes in lines but neither acts on nor answers them (default 0)
 #   ai1..ai8    fixed volts for an analogue channel instead of the computed value
 #   state       file that receives the state as JSON after every command
 #   control     JSON file re-read before every command; its keys override the settings above
@@ -30,7 +31,7 @@ DEFAULTS = {
     "cdate": None, "mdate": "20240401", "serial": "0001234", "bv": 1, "version": "1.00",
     "mfr": "BOARD STAND-IN", "ld_upper": 120, "ld_lower": 80, "alcohol": 75,
     "coeff": 1.0, "ltc": 1.0, "pgt": 1000, "wp1": 400, "wp4": 3000, "wvp": 128, "sw": 0,
-    "ldt": 0, "pumpt": 0, "spumpt": 0, "hour_seconds": 3600.0, "echo": 1,
+    "ldt": 0, "pumpt": 0, "spumpt": 0, "hour_seconds": 3600.0, "echo": 1, "mute": 0,
     "state": None, "control": None,
 }
 for _n in range(1, 9):
@@ -443,6 +444,8 @@ def main():
                 if not cmd:
                     continue
                 board.reload_control()
+                if num(board.s["mute"], int):
+                    continue
                 echo = board.echo
                 replies = board.handle(cmd)
                 text = ((cmd + "\r\n") if echo else "") + "".join(r + "\r\n" for r in replies)

@@ -1667,6 +1667,8 @@ namespace MaskFit.Tasks
             {
                 using (var stream = file.OpenWrite())
                 {
+                    if (start == 0)
+                        stream.SetLength(0);
                     stream.Seek(start, SeekOrigin.Begin);
                     stream.Write(bytes, 0, bytes.Length);
                 }
