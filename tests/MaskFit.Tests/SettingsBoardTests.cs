@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using MaskFit.Common;
+using MaskFit.Forms;
+using MaskFit.Models.Database;
+using MaskFit.Models.Settings;
+using Xunit;
+
+namespace MaskFit.Tests
+{
+    [Collection("board")]
+    public class SettingsBoardTests
+    {
+        readonly BoardFixture _board;
+        public SettingsBoardTests(BoardFixture board) { _board = board; }
+
+        static Settings Load() { return (Settings)Activator.CreateInstance(typeof(Settings), true); }
+
+        [Fact]
+        public void SettingsLoadDefaultsThenTheSavedFile()
+        {
+            const string path = "/Storage_Card/Settings.json";
+            string old = File.Exists(path) ? File.ReadAllText(path) : null;
+            try
+            {
+                File.Delete(path);
+                Settings s = Load();
+                Assert.Equal(5001, s.PCToolSettings.GeneratorPort);
+                Assert.Equal(20, s.ValidationCheckSettings.MinMaskSampleTime);
+                s.PCToolSettings.GeneratorPort = 6123;
+                s.ValidationCheckSettings.MinMaskSampleTime = 3;
+                s.DailyCheckSettings.MaximumFitFactor = 777;   // below the allowed 10000
+                Assert.True(FormUtils.Save(s, false));
+                Settings back = Load();
+                Assert.Equal(6123, back.PCToolSettings.GeneratorPort);
+                Assert.Equal(3, back.ValidationCheckSettings.MinMaskSampleTime);
+                Assert.Equal(10000, back.DailyCheckSettings.MaximumFitFactor);   // that section keeps its default
+            }
+            finally
+            {
+                if (old != null) File.WriteAllText(path, old); else File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void DemoDatabaseListsAndLoads()
+        {
+            Assert.Contains("Demo", Databases.Instance.AllDatabaseNames());
+            Database demo = Databases.Instance.Get("demo");
+            Assert.Equal(DataSource.DemoDatabase, demo.DataSource);
+            Assert.NotEmpty(demo.People_Data);
+            Assert.NotEmpty(demo.Protocol_Data);
+        }
+
+        [Fact]
+        public void ValvesAndDataFollowTheBoard()
+        {
+            _board.Set("{\"ambient\":4000,\"fitfactor\":100,\"mute\":0}");
+            SerialCommand sc = SerialCommand.Instance;
+            Assert.True(sc.ValveToAmbient());
+            Assert.Equal(4000, sc.GetData().Density, 3);
+            Assert.Equal("ambient", _board.State["valve_name"].AsString);   // the board writes it after replying
+            Assert.True(sc.ValveToMask());
+            SerialCommand.FData f = sc.GetData();
+            Assert.Equal("mask", _board.State["valve_name"].AsString);
+            Assert.Equal(40, f.Density, 3);
+            Assert.False(f.HasError);
+        }
+
+        [Fact]
+        public void SilentBoardGivesTheFallbacks()
+        {
+            SerialCommand sc = SerialCommand.Instance;
+            _board.Set("{\"mute\":1}");
+            try
+            {
+                SerialCommand.FData f = sc.GetData();
+                Assert.Equal("88888888", f.ErrorFlag);
+                Assert.True(f.HasError);
+                Assert.False(sc.ValveToAmbient());
+                Assert.Equal("", sc.GetSerialNumber());
+            }
+            finally
+            {
+                _board.Set("{\"mute\":0}");
+            }
+            Assert.Equal(_board.State["serial"].AsString, sc.GetSerialNumber());
+        }
+    }
+}
