@@ -490,6 +490,11 @@ namespace MaskFit.Common
             }
             do
             {
+                // A close seen by the read callback (or Disconnect) wakes or precedes this wait.
+                if (_connectionClosed || _inputWaitHandle == null)
+                {
+                    throw new System.ObjectDisposedException("Connection closed");
+                }
                 // Each wait lasts ReadTimeout ms (100 by default) and restarts after every signal,
                 // so the total wait can be longer. TimeoutException comes only when one full wait
                 // passes without a signal.

@@ -589,6 +589,9 @@ namespace MaskFit.Common
 			
 			do
 			{
+				// A DISCONNECT wakes this wait after setting the flag, then Dispose closes the port.
+				if (_connectionClosed)
+					throw new ObjectDisposedException("Connection closed");
 				// Each wait lasts ReadTimeout (100 ms by default). A timeout with no line queued
 				// throws rather than returning null.
 				bool gotLine = _inputWaitHandle.WaitOne(_readTimeoutMilliSec, false);
