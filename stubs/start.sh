@@ -28,7 +28,9 @@ pids+=("$(bash "$root/stubs/board-line.sh" "$run" "$@")")
 pids+=("$(bash "$root/stubs/wifi-line.sh" "$run")")
 rm -f "$run/COM2" "$run/COM2-pc"
 socat pty,raw,echo=0,link="$run/COM2" pty,raw,echo=0,link="$run/COM2-pc" & pids+=($!)
-python3 "$root/stubs/generator.py" --port "${GENERATOR_PORT:-5001}" >"$run/generator.log" 2>&1 & pids+=($!)
+# The generator listens at the port the saved settings name (the default settings' 5001 before any save).
+port=$(grep -o '"GeneratorPort" *: *[0-9]*' /Storage_Card/Settings.json 2>/dev/null | grep -o '[0-9]*$' || true)
+python3 "$root/stubs/generator.py" --port "${GENERATOR_PORT:-${port:-5001}}" >"$run/generator.log" 2>&1 & pids+=($!)
 for _ in $(seq 1 100); do [ -e "$run/COM2" ] && break; sleep 0.05; done
 
 export MONO_IOMAP=all LANG=C.UTF-8 LC_ALL=C.UTF-8

@@ -364,7 +364,7 @@ namespace MaskFit.Models.Database
             {
                 // With a DirectoryName such as "\Hard Disk\MaskFit", the split yields "", "Hard
                 // Disk" and "MaskFit", so directory[1] is the volume root name.
-                String[] directory = file.DirectoryName.Split('\\');
+                String[] directory = file.DirectoryName.Split('\\', '/');
                 String[] Name = file.Name.Split('.');
                 String File1 = "\\" + directory[1] + "\\MaskFit\\" + file.Name;
                 // Name[0] is the text before the first dot: "a.b.mfdb" gives "a". The backup lands
