@@ -41,5 +41,7 @@ cd "$run"
 if [ -n "${DISPLAY:-}" ]; then
   mono "$exe"
 else
-  xvfb-run -a -s "-screen 0 800x480x24" mono "$exe"
+  # On the device every window fills the 800x480 screen; a kiosk window manager does that here when installed.
+  xvfb-run -a -s "-screen 0 800x480x24" bash -c \
+    '{ command -v matchbox-window-manager >/dev/null && matchbox-window-manager -use_titlebar no & } ; exec mono "$0"' "$exe"
 fi
