@@ -316,7 +316,7 @@ class Board:
         if u.startswith("E"):
             if has_num("E"):
                 self.coeff = num(arg("E"))
-                return ["EOK"]
+                return ["AE" + fmt(self.coeff)]
             return ["E" + fmt(self.coeff)]
         if u.startswith("R") and arg("R").isdigit():
             self.alcohol = int(arg("R"))

@@ -550,6 +550,11 @@ namespace MaskFit.Tasks
                 }
             }
             _fitTest.OverallFitFactor = ff;
+            // Result_s reads per exercise the ambient and mask concentrations (pairs) from Custom1Data,
+            // the leak rate (%) from Custom2Data and the fit factor from Custom3Data.
+            _fitTest.Custom1Data = string.Join(",", Enumerable.Range(0, numOfExercises).Select(x => ((_ambientConcentrationA[x] + _ambientConcentrationB[x]) / 2) + "," + _maskConcentration[x]).ToArray());
+            _fitTest.Custom2Data = string.Join(",", _fitTest.Step.Take(numOfExercises).Select(ex => (ex.FitFactor > 0 ? 100.0 / ex.FitFactor : 0).ToString()).ToArray());
+            _fitTest.Custom3Data = string.Join(",", _fitTest.Step.Take(numOfExercises).Select(ex => ex.FitFactor.ToString()).ToArray());
             return ff;
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 
 using MaskFit.Forms.Activities;
@@ -18,6 +19,13 @@ namespace MaskFit.Forms.Database
         public DialogResult ShowDialog()
         {
             var fitTest = new FitTest(SelectedFitTest.JsonObject);
+
+            // A loaded record keeps only 32 characters of the per-exercise lists that Result_s reads from
+            // Custom1..3Data, so they are rebuilt from the record's fit factors and average ambient level.
+            var steps = fitTest.Step.Take(fitTest.ValidExerciseCount).ToArray();
+            fitTest.Custom1Data = string.Join(",", steps.Select(st => fitTest.AverageAmbient + "," + (st.FitFactor > 0 ? fitTest.AverageAmbient / st.FitFactor : 0)).ToArray());
+            fitTest.Custom2Data = string.Join(",", steps.Select(st => (st.FitFactor > 0 ? 100.0 / st.FitFactor : 0).ToString()).ToArray());
+            fitTest.Custom3Data = string.Join(",", steps.Select(st => st.FitFactor.ToString()).ToArray());
 
             var protocol = new Protocol();
             protocol.ProtocolName = fitTest.ProtocolName;
