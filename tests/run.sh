@@ -2,6 +2,7 @@
 # Builds and runs the tests under Xvfb with the environment the program runs in (see README).
 set -euo pipefail
 cd "$(dirname "$0")/.."
+bash stubs/build.sh
 export MONO_IOMAP=all LANG=C.UTF-8 LC_ALL=C.UTF-8
 export LD_PRELOAD="$PWD/stubs/libptyshim.so"
 export LD_LIBRARY_PATH="$PWD/stubs${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
