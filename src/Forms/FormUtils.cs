@@ -174,10 +174,7 @@ namespace MaskFit.Forms
                 bool saved = false;
                 try
                 {
-                    lock (PowerTask.Instance.ShutdownLock)
-                    {
-                        saved = database.Synchronize();
-                    }
+                    saved = synchronize(database, false);
                 }
                 catch (Exception)
                 {
