@@ -33,7 +33,11 @@ port=$(grep -o '"GeneratorPort" *: *[0-9]*' /Storage_Card/Settings.json 2>/dev/n
 python3 "$root/stubs/generator.py" --port "${GENERATOR_PORT:-${port:-5001}}" >"$run/generator.log" 2>&1 & pids+=($!)
 for _ in $(seq 1 100); do [ -e "$run/COM2" ] && break; sleep 0.05; done
 
-export MONO_IOMAP=all LANG=C.UTF-8 LC_ALL=C.UTF-8
+# The device's English culture (en-US), in which the program writes and reads back its dates.
+export MONO_IOMAP=all LANG=en_US.UTF-8
+unset LC_ALL
+# The host's UI language (HKCU\MUI CurLang) is English, 1033, until Setup chooses another.
+grep -qs 'name="CurLang"' "$HOME/.mono/registry/CurrentUser/mui/values.xml" || sh "$root/stubs/Language.exe" 1033
 export LD_PRELOAD=$root/stubs/libptyshim.so
 export LD_LIBRARY_PATH=$root/stubs${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}   # libiphlpapi.so for iphlpapi.dll
 export PATH=$root/stubs:$PATH

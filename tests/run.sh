@@ -3,7 +3,9 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 bash stubs/build.sh
-export MONO_IOMAP=all LANG=C.UTF-8 LC_ALL=C.UTF-8
+export MONO_IOMAP=all LANG=en_US.UTF-8
+unset LC_ALL
+grep -qs 'name="CurLang"' "$HOME/.mono/registry/CurrentUser/mui/values.xml" || sh stubs/Language.exe 1033
 export LD_PRELOAD="$PWD/stubs/libptyshim.so"
 export LD_LIBRARY_PATH="$PWD/stubs${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 # the printer port's page folder and the power switch file (stubs/PlatformAPI.cs), kept per run

@@ -70,6 +70,7 @@ namespace MaskFit.Models
                 try
                 {
                     di.Create();
+                    di.Refresh();
                 }
                 catch (IOException)
                 {

@@ -768,7 +768,7 @@ namespace MaskFit.Tasks
                 return;
             }
 
-            passThroughCommandResponse();
+            bufferCommandResponse();
             _keepingSerialCommand = false;
 
             _serialCommand.Unlock();

@@ -94,6 +94,7 @@ namespace MaskFit.Tasks
             _fitTest.MaskSize = _maskSize;
             _fitTest.Operator = _operator;
             _fitTest.DueDate = status.DueDate;
+            _fitTest.SerialNumber = status.SelectedDatabase.GenerateFitTestSerialNumber();
 
             _firstAmbientSampler = new ConcentrationSampler();
             _secondAmbientSampler = new ConcentrationSampler();

@@ -86,7 +86,7 @@ namespace MaskFit.Forms.Database
             // printButton, so the buttons must be created before this point.
             this.fitTestReportsComboBox.DataSource = fitTests;
             this.fitTestReportsComboBox.DisplayMember = "DisplayName";
-            this.fitTestReportsComboBox.SelectedIndex = database.FitTest_Data.Count - 1;
+            this.fitTestReportsComboBox.SelectedIndex = database.FitTest_Data.Count;
 
             DataGridTableStyle style = new DataGridTableStyle();
 

@@ -618,13 +618,14 @@ namespace MaskFit.Forms.Hidden
         }
 
         /// <summary>
-        /// ModelSel is checked again after the dialog, and ReViewScreen runs last, so the spin box
-        /// and layout follow the model then in effect. A failed sheath pump read shows 0.
+        /// ModelSel is checked again after the dialog, and ReViewScreen runs before the read, so the
+        /// spin box's range and layout follow the model then in effect. A failed sheath pump read shows 0.
         /// </summary>
         private void settingButton_Click(object sender, EventArgs e)
         {
             ValidationCheckTimeSetting objValidationCheckTimeSetting = new ValidationCheckTimeSetting();
             objValidationCheckTimeSetting.ShowDialog();
+            ReViewScreen();
 
             if (AF9Model.ModelSel)
             {
@@ -643,8 +644,6 @@ namespace MaskFit.Forms.Hidden
             {
                 this.peltierUpDown.Value = SerialCommand.Instance.GetPeltier();
             }
-
-            ReViewScreen();
         }
 
         private void SendBuuton_Click(object sender, EventArgs e)

@@ -266,7 +266,7 @@ namespace MaskFit.Forms.Setup
             custumDateTextBox = new MFDateText(panel1);
             custumDateTextBox.cal.DateChanged += new DateRangeEventHandler(cal_DateChanged);
             custumDateTextBox.cal.LostFocus += new EventHandler(cal_LostFocus); ;
-            panel1.Size = custumDateTextBox.cal.Size;
+            custumDateTextBox.Size = custumDateTextBox.cal.Size;
 
             datePickerText.Text = setDate.ToString(_dateFormat);
 

@@ -119,12 +119,12 @@ namespace MaskFit.Forms.Setup
             this.custumDateTextBox = new MFDateText(panel1);
             custumDateTextBox.cal.DateChanged += new System.Windows.Forms.DateRangeEventHandler(cal_DateChanged);
             this.custumDateTextBox.cal.LostFocus += new EventHandler(cal_LostFocus);
-            // Each panel is sized to the calendar it hosts.
-            this.panel1.Size = this.custumDateTextBox.cal.Size;
+            // Each date control is sized to the calendar it hosts.
+            this.custumDateTextBox.Size = this.custumDateTextBox.cal.Size;
             this.custumCalibDateTextBox = new MFDateText(panel2);
             this.custumCalibDateTextBox.cal.DateChanged += new System.Windows.Forms.DateRangeEventHandler(cal_CalibDateChanged);
             this.custumCalibDateTextBox.cal.LostFocus += new EventHandler(cal_CalibLostFocus);
-            this.panel2.Size = this.custumCalibDateTextBox.cal.Size;
+            this.custumCalibDateTextBox.Size = this.custumCalibDateTextBox.cal.Size;
             // Set contents
             SerialCommand serialcommand = SerialCommand.Instance;
             DeviceInfo deviceinfo = Settings.Instance.DeviceInfo;

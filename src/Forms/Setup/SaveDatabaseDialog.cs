@@ -198,11 +198,11 @@ namespace MaskFit.Forms.Setup
                     databaseNameTextBox.Text = defaultName;
                 }
             }
-            validateDatabaseName();
 
             _saveButton.Text = Properties.Resources.BTN_Save;
             saveButton = new MFRoundedButton(_saveButton, true);
             saveButton.Click += new System.EventHandler(this.saveButton_Click);
+            validateDatabaseName();
             
 
             _cancelButton.Text = Properties.Resources.BTN_Cancel;
