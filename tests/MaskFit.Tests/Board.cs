@@ -1,8 +1,13 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using MaskFit.Forms;
+using MaskFit.Models;
+using MaskFit.Models.Database;
 using MaskFit.Models.Json;
 using Xunit;
 
@@ -68,6 +73,50 @@ namespace MaskFit.Tests
                 Thread.Sleep(10);
             }
             return true;
+        }
+    }
+
+    /// <summary>Acting on the program's forms the way a user's taps do.</summary>
+    static class Ui
+    {
+        internal static object Field(object o, string name)
+        {
+            for (var t = o.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (f != null) return f.GetValue(o);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        /// <summary>Presses a button the way its Click does, once the form takes clicks.</summary>
+        internal static void Click(Form form, string handler)
+        {
+            Assert.True(BoardFixture.PumpUntil(() => !FormUtils.IsDisableClick(), 2000));
+            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>Answers Yes to every confirmation panel while it runs.</summary>
+        internal static System.Windows.Forms.Timer AnswerYes()
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var f in Application.OpenForms.OfType<MaskFit.Forms.Common.MessagePanel>().Where(f => f.Visible).ToList())
+                    f.DialogResult = DialogResult.Yes;
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>A new SD-card database made from the demo one, selected as the current database.</summary>
+        internal static Database NewSdDatabase()
+        {
+            var name = "Job" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Assert.True(Databases.Instance.GetDemoDatabase().Save(name, DataSource.InternalSdCard));
+            var db = Databases.Instance.Get(name);
+            AppStatus.Current.SelectedDatabase = db;
+            return db;
         }
     }
 

@@ -23,53 +23,13 @@ namespace MaskFit.Tests
         readonly BoardFixture _board;
         public JobTests(BoardFixture board) { _board = board; }
 
-        static object Field(object o, string name)
-        {
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (f != null) return f.GetValue(o);
-            }
-            throw new MissingFieldException(name);
-        }
-
-        /// <summary>Presses a button the way its Click does, once the form takes clicks.</summary>
-        static void Click(Form form, string handler)
-        {
-            Assert.True(BoardFixture.PumpUntil(() => !FormUtils.IsDisableClick(), 2000));
-            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
-        }
-
-        /// <summary>Answers Yes to every confirmation panel while it runs.</summary>
-        static Timer AnswerYes()
-        {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (var f in Application.OpenForms.OfType<MaskFit.Forms.Common.MessagePanel>().Where(f => f.Visible).ToList())
-                    f.DialogResult = DialogResult.Yes;
-            };
-            timer.Start();
-            return timer;
-        }
-
-        /// <summary>A new SD-card database made from the demo one, selected as the current database.</summary>
-        static Database NewSdDatabase()
-        {
-            var name = "Job" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Assert.True(Databases.Instance.GetDemoDatabase().Save(name, DataSource.InternalSdCard));
-            var db = Databases.Instance.Get(name);
-            AppStatus.Current.SelectedDatabase = db;
-            return db;
-        }
-
         FitTest RunFitTest(double fitFactor)
         {
             _board.Set("{\"ambient\":3000,\"fitfactor\":" + fitFactor + "}");
             GlobalSettings g = Settings.Instance.GlobalSettings;
             string saveMode = g.SaveFitTestsToDatabase;
             g.SaveFitTestsToDatabase = GlobalSettings.ValidSaveFitTestsToDatabase[(int)GlobalSettings.SaveFitTestsToDatabaseIndex.SaveAllFitTests];
-            var db = NewSdDatabase();
+            var db = Ui.NewSdDatabase();
             try
             {
                 var status = AppStatus.Current;
@@ -85,11 +45,11 @@ namespace MaskFit.Tests
 
                 var form = new Verify_Employee_and_Respirator_Infomation();
                 form.Show();
-                Click(form, "startButton_Click");
-                Assert.True(BoardFixture.PumpUntil(() => Field(form, "_lastestFitTestResult") != null, 60000));
+                Ui.Click(form, "startButton_Click");
+                Assert.True(BoardFixture.PumpUntil(() => Ui.Field(form, "_lastestFitTestResult") != null, 60000));
                 Database saved = null;
                 Assert.True(BoardFixture.PumpUntil(() => (saved = Databases.Instance.Get(db.DatabaseName)) != null && saved.FitTest_Data.Count == 1, 5000));
-                Click(form, "exitButton_Click");
+                Ui.Click(form, "exitButton_Click");
                 Assert.StartsWith(DateTime.Today.ToString("yyyy-MM-dd"), saved.People_Data[0].TestDate);
                 return saved.FitTest_Data[0];
             }
@@ -142,15 +102,15 @@ namespace MaskFit.Tests
         [Fact]
         public void PersonAddedInPeopleEditIsInTheReloadedDatabase()
         {
-            var db = NewSdDatabase();
-            using (AnswerYes())
+            var db = Ui.NewSdDatabase();
+            using (Ui.AnswerYes())
             {
                 var form = new PeopleEdit(true);
                 form.Show();
-                ((TextBox)Field(form, "lastNameTextBox")).Text = "Roe";
-                ((TextBox)Field(form, "firstNameTextBox")).Text = "Rita";
-                ((TextBox)Field(form, "idNumberTextBox")).Text = "ID-77";
-                Click(form, "Save_button_Click");
+                ((TextBox)Ui.Field(form, "lastNameTextBox")).Text = "Roe";
+                ((TextBox)Ui.Field(form, "firstNameTextBox")).Text = "Rita";
+                ((TextBox)Ui.Field(form, "idNumberTextBox")).Text = "ID-77";
+                Ui.Click(form, "Save_button_Click");
                 Assert.Equal(DialogResult.OK, form.DialogResult);
             }
             var reloaded = Databases.Instance.Get(db.DatabaseName);
@@ -167,17 +127,17 @@ namespace MaskFit.Tests
             form.Show();
             try
             {
-                var ldMonitor = ((Label[])Field(form, "adcValues"))[0];
+                var ldMonitor = ((Label[])Ui.Field(form, "adcValues"))[0];
                 Assert.True(BoardFixture.PumpUntil(() => ldMonitor.Text != "", 5000));   // the first report
                 Assert.Equal("2.50V", ldMonitor.Text);
-                Assert.Equal("2500", ((TextBox)Field(form, "Cnt0textBox")).Text);
-                ((NumericUpDown)Field(form, "pumpUpDown")).Value = 321;
-                Click(form, "setPumpButton_Click");
+                Assert.Equal("2500", ((TextBox)Ui.Field(form, "Cnt0textBox")).Text);
+                ((NumericUpDown)Ui.Field(form, "pumpUpDown")).Value = 321;
+                Ui.Click(form, "setPumpButton_Click");
                 Assert.True(BoardFixture.PumpUntil(() => _board.State["wp1"].AsDouble == 321, 5000));
             }
             finally
             {
-                Click(form, "quitApplicationButton_Click");
+                Ui.Click(form, "quitApplicationButton_Click");
             }
         }
 
@@ -187,8 +147,8 @@ namespace MaskFit.Tests
             var form = new Date_and_Time();
             form.Show();
             form.GetType().GetField("setDate", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, new DateTime(2031, 3, 4));
-            ((DateTimePicker)Field(form, "timePicker")).Value = new DateTime(2031, 3, 4, 5, 6, 7);
-            Click(form, "OK_button_Click");
+            ((DateTimePicker)Ui.Field(form, "timePicker")).Value = new DateTime(2031, 3, 4, 5, 6, 7);
+            Ui.Click(form, "OK_button_Click");
             Assert.StartsWith("2031-03-04 05:06", _board.State["clock"].AsString);
         }
     }
