@@ -9,7 +9,8 @@
 #   fitfactor   mask density = ambient / fitfactor (F density while the valve is on the mask)
 #   count       samples reported per F reply (0 means "no data")
 #   errflag     8-digit error flag of the F reply
-#   cdate mdate calibration / manufacturing date yyyyMMdd (cdate defaults to today)
+#   cdate mdate calibration / manufacturing date yyyyMMdd, stored like the other values (the
+#               stored calibration is more than a year old, so the instrument is past its due date)
 #   serial bv version mfr   serial number, board version, PIC version text, manufacturer
 #   ld_upper ld_lower alcohol coeff ltc pgt wp1 wp4 wvp sw   parameters shown by K/E/LTC/...
 #   ldt pumpt spumpt        starting hour counters
@@ -28,7 +29,7 @@ from datetime import datetime, timedelta
 
 DEFAULTS = {
     "ambient": 3000.0, "fitfactor": 200.0, "count": 5, "errflag": "00000000",
-    "cdate": None, "mdate": "20240401", "serial": "0001234", "bv": 1, "version": "1.00",
+    "cdate": "20250401", "mdate": "20240401", "serial": "0001234", "bv": 1, "version": "1.00",
     "mfr": "BOARD STAND-IN", "ld_upper": 120, "ld_lower": 80, "alcohol": 75,
     "coeff": 1.0, "ltc": 1.0, "pgt": 1000, "wp1": 400, "wp4": 3000, "wvp": 128, "sw": 0,
     "ldt": 0, "pumpt": 0, "spumpt": 0, "hour_seconds": 3600.0, "echo": 1, "mute": 0,
@@ -46,7 +47,6 @@ FIELDS = {"cdate": str, "mdate": str, "serial": str, "bv": int, "version": str, 
 
 def settings(argv):
     s = dict(DEFAULTS)
-    s["cdate"] = datetime.now().strftime("%Y%m%d")
     for key in DEFAULTS:
         env = os.environ.get("BOARD_" + key.upper())
         if env is not None:
@@ -169,15 +169,16 @@ class Board:
         if fixed is not None:
             return num(fixed)
         on = self.powered
+        # labels as the maintenance page (HiddenPage) shows them
         return [
-            2.50 if on else 0.0,                                    # 1 LD monitor
-            5.0 * self.wp1 / 737 if on and self.pump else 0.0,       # 2 pump drive
-            5.0 * min(self.wp4, 50000) / 50000 if on and self.spump else 0.0,  # 3 sheath pump
-            5.0 * min(self.wvp, 255) / 255 if on and self.peltier else 0.0,    # 4 peltier
-            (1.00 + (1.50 if self.pump else 0.0)) if on else 0.0,   # 5 flow sensor
-            0.75 if on else 0.0,                                    # 6 temperature (25 C)
-            2.50 if on else 0.0,                                    # 7 5 V rail / 2
-            3.00 if on else 0.0,                                    # 8 12 V rail / 4
+            2.50 if on else 0.0,                                    # AI1(+5V)
+            5.0 * self.wp1 / 737 if on and self.pump else 0.0,       # AI2(Battery)
+            5.0 * min(self.wp4, 50000) / 50000 if on and self.spump else 0.0,  # AI3(LD)
+            5.0 * min(self.wvp, 255) / 255 if on and self.peltier else 0.0,    # AI4(CPC)
+            (1.00 + (1.50 if self.pump else 0.0)) if on else 0.0,   # AI5(PeltierV)
+            0.75 if on else 0.0,                                    # AI6(PeltierI)
+            2.50 if on else 0.0,                                    # AI7(Temp)
+            3.00 if on else 0.0,                                    # AI8(Temp2)
         ][n - 1]
 
     # --- commands -------------------------------------------------------------------------

@@ -3,13 +3,14 @@
  * the two calls src/Common/Network.cs makes to show the device's own address, mask, gateway and MAC
  * in Setup -> Communication. Answers from this machine's interfaces (getifaddrs, /proc/net/route);
  * reads only, never changes anything. Built into stubs/libiphlpapi.so by stubs/build.sh; Mono finds
- * it through the dllmap in src/App.config (MaskFit.exe.config).
+ * it as libiphlpapi.so on the library path (stubs/start.sh and tests/run.sh put stubs/ on
+ * LD_LIBRARY_PATH).
  *
  * Layouts are the 64-bit ones Network.cs declares (IP_ADAPTER_ADDRESSES up to FirstPrefix, Windows
  * sockaddr families: AF_INET 2, AF_INET6 23). Adapters and address rows come in this order: the
  * interfaces that hold a default route first, then the others by index, loopback last.
- * Network.cs shows the first adapter's DNS server list as the default gateway (on the device the
- * DHCP router served both), so each adapter's DNS server list here holds its default gateways.
+ * Each adapter but loopback lists this machine's DNS servers, the nameserver lines of
+ * /etc/resolv.conf.
  */
 #define _GNU_SOURCE
 #include <arpa/inet.h>
@@ -80,12 +81,29 @@ struct iface {
     unsigned index, flags, mtu, hatype;
     uint8_t mac[8];
     unsigned maclen;
-    int n4, n6, ngw;
+    int n4, n6, ngw;   /* ngw: default routes through the interface */
     struct in_addr a4[MAXADDR], m4[MAXADDR], b4[MAXADDR];
     struct in6_addr a6[MAXADDR];
     unsigned p6[MAXADDR], scope6[MAXADDR];
-    struct in_addr gw[MAXADDR];
 };
+
+/* This machine's DNS servers: family (AF_INET or AF_INET6) and address. */
+struct dns { int family; uint8_t addr[16]; };
+
+static int load_dns(struct dns *list)
+{
+    char line[256], word[16], text[INET6_ADDRSTRLEN];
+    int n = 0;
+    FILE *f = fopen("/etc/resolv.conf", "r");
+    if (!f) return 0;
+    while (n < MAXADDR && fgets(line, sizeof line, f))
+        if (sscanf(line, "%15s %45s", word, text) == 2 && strcmp(word, "nameserver") == 0) {
+            if (inet_pton(AF_INET, text, list[n].addr) == 1) list[n++].family = AF_INET;
+            else if (inet_pton(AF_INET6, text, list[n].addr) == 1) list[n++].family = AF_INET6;
+        }
+    fclose(f);
+    return n;
+}
 
 static unsigned read_uint(const char *name, const char *file)
 {
@@ -166,8 +184,8 @@ static struct iface *load(int *count)
         while (fgets(line, sizeof line, r))
             if (sscanf(line, "%16s %x %x %x", name, &dest, &gw, &flags) == 4 && dest == 0 && (flags & 2))
                 for (int i = 0; i < n; i++)
-                    if (strcmp(ifs[i].name, name) == 0 && ifs[i].ngw < MAXADDR)
-                        ifs[i].gw[ifs[i].ngw++].s_addr = gw;
+                    if (strcmp(ifs[i].name, name) == 0)
+                        ifs[i].ngw++;
         fclose(r);
     }
     qsort(ifs, n, sizeof *ifs, cmp_iface);
@@ -226,6 +244,8 @@ static uint16_t *wide(char **p, const char *s, int dry)
 /* Lays the adapters out from base (or only measures when base is NULL); returns the size. */
 static size_t layout(char *base, struct iface *ifs, int n, uint32_t family, uint32_t flags)
 {
+    struct dns servers[MAXADDR];
+    int nservers = (flags & GAA_FLAG_SKIP_DNS_SERVER) ? 0 : load_dns(servers);
     char *p = base ? base : (char *)0x1000, *start = p; /* 0x1000: a dry run only measures */
     IP_ADAPTER_ADDRESSES *prev = NULL;
     int dry = base == NULL;
@@ -287,16 +307,23 @@ static size_t layout(char *base, struct iface *ifs, int n, uint32_t family, uint
             }
         }
         IP_ADAPTER_DNS_SERVER_ADDRESS **dns = dry ? NULL : &ad->FirstDnsServerAddress;
-        for (int j = 0; j < f->ngw && !(flags & GAA_FLAG_SKIP_DNS_SERVER); j++) {
+        for (int j = 0; j < nservers && !(f->flags & IFF_LOOPBACK); j++) {
+            int v6 = servers[j].family == AF_INET6;
             IP_ADAPTER_DNS_SERVER_ADDRESS *d = (IP_ADAPTER_DNS_SERVER_ADDRESS *)take(&p, sizeof *d);
-            WIN_SOCKADDR_IN *sa = (WIN_SOCKADDR_IN *)take(&p, sizeof *sa);
+            size_t size = v6 ? sizeof(WIN_SOCKADDR_IN6) : sizeof(WIN_SOCKADDR_IN);
+            char *sa = take(&p, size);
             if (dry) continue;
-            memset(d, 0, sizeof *d); memset(sa, 0, sizeof *sa);
-            sa->family = WIN_AF_INET;
-            memcpy(sa->addr, &f->gw[j], 4);
+            memset(d, 0, sizeof *d); memset(sa, 0, size);
+            if (v6) {
+                ((WIN_SOCKADDR_IN6 *)sa)->family = WIN_AF_INET6;
+                memcpy(((WIN_SOCKADDR_IN6 *)sa)->addr, servers[j].addr, 16);
+            } else {
+                ((WIN_SOCKADDR_IN *)sa)->family = WIN_AF_INET;
+                memcpy(((WIN_SOCKADDR_IN *)sa)->addr, servers[j].addr, 4);
+            }
             d->Length = sizeof *d;
             d->Address.lpSockaddr = sa;
-            d->Address.iSockaddrLength = sizeof *sa;
+            d->Address.iSockaddrLength = size;
             *dns = d; dns = &d->Next;
         }
     }

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using MaskFit.Common;
 using MaskFit.Forms;
+using MaskFit.Models.Json;
 using MaskFit.Tasks;
 using Xunit;
 
@@ -16,8 +17,6 @@ namespace MaskFit.Tests
         readonly BoardFixture _board;
         public StartTests(BoardFixture board) { _board = board; }
 
-        /// <summary>One test, one main window. Closing it would dispose SerialCommand, so it is hidden instead,
-        /// its clock stopped and the task singletons it started retired, so later tests start fresh ones.</summary>
         [Fact]
         public void MainWindowStartsBoardAndPowerSwitchShutsDown()
         {
@@ -30,8 +29,8 @@ namespace MaskFit.Tests
             board.SetLedRed();
             Assert.Equal("ambient", _board.State["valve_name"].AsString);
 
-            var main = new NewMainWindow();
-            main.Show();
+            string warning;
+            var main = Start(false, out warning);
             var state = _board.State;
             Assert.True(state["pump"].AsBool.Value);
             Assert.Equal("GREEN", state["led"].AsString);
@@ -43,8 +42,7 @@ namespace MaskFit.Tests
             Assert.True(BoardFixture.PumpUntil(() => Application.OpenForms.OfType<Shutdown>().Any(), 5000));
             File.WriteAllText(powsw, "1");
             Shutdown shutdown = Application.OpenForms.OfType<Shutdown>().First();
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(shutdown.yesButton, new object[] { EventArgs.Empty });
+            Tap(shutdown.yesButton);
             Assert.True(BoardFixture.PumpUntil(() => _board.State["poff_count"].AsDouble.Value > poffs, 5000));
 
             // Back to watching the switch, and the board powered again, for the tests that follow.
@@ -52,8 +50,77 @@ namespace MaskFit.Tests
             Assert.True(BoardFixture.PumpUntil(() => _board.State["led"].AsString == "GREEN", 5000));
             board.Reboot();
             shutdown.Close();
+            Stop(main);
+        }
+
+        [Fact]
+        public void CalibrationWarningAtStartShowsTheDueDateUntilTheBoxIsTicked()
+        {
+            string stored = _board.State["cdate"].AsString;
+            DateTime calibrated = DateTime.Today.AddDays(-400);
+            _board.Set("{\"cdate\":\"" + calibrated.ToString("yyyyMMdd") + "\"}");
+            try
+            {
+                string warning;
+                Stop(Start(true, out warning));
+                Assert.Contains(calibrated.AddDays(365).ToShortDateString(), warning);
+                Assert.True(CalibrationDateFlg());
+                Stop(Start(false, out warning));
+                Assert.Null(warning);
+
+                // Not due: no warning, and the ticked box is cleared for the next due date.
+                _board.Set("{\"cdate\":\"" + DateTime.Today.ToString("yyyyMMdd") + "\"}");
+                Stop(Start(false, out warning));
+                Assert.Null(warning);
+                Assert.False(CalibrationDateFlg());
+            }
+            finally
+            {
+                _board.Set("{\"cdate\":\"" + stored + "\"}");
+            }
+        }
+
+        static bool CalibrationDateFlg()
+        {
+            return Value.Parse(File.ReadAllText("/Storage_Card/Settings.json"))["DeviceInfo"]["CalibrationDateFlg"].AsBool.Value;
+        }
+
+        /// <summary>Opens the main window and answers the calibration warning that its first clock tick may show,
+        /// as the user does: the box ticked or not, then OK. The warning's text comes back, null when none showed.</summary>
+        static NewMainWindow Start(bool tickTheBox, out string warning)
+        {
+            string shown = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var f in Application.OpenForms.OfType<PastMessage>().Where(f => f.Visible && shown == null).ToList())
+                {
+                    shown = f.Message;
+                    if (tickTheBox)
+                        Tap((Control)Ui.Field(f, "checkBox1"));
+                    Ui.Click(f, "noButton_Click");
+                }
+            };
+            timer.Start();
+            var main = new NewMainWindow();
+            main.Show();
+            Assert.True(BoardFixture.PumpUntil(() => !(bool)Ui.Field(main, "ViewMsg"), 5000));
+            timer.Dispose();
+            warning = shown;
+            return main;
+        }
+
+        static void Tap(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>Closing the main window would dispose SerialCommand, so it is hidden instead, its clock stopped
+        /// and the task singletons it started retired, so later tests start fresh ones.</summary>
+        static void Stop(NewMainWindow main)
+        {
             main.Hide();
-            ((DateTimeTask)typeof(NewMainWindow).GetField("_datetimetask", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).Stop();
+            ((DateTimeTask)Ui.Field(main, "_datetimetask")).Stop();
             Retire(PowerTask.Instance);
             Retire(PCToolTask.Instance);
         }

@@ -341,7 +341,7 @@ namespace MaskFit.Forms.Activities
 		{
 			get
 			{
-				return titleBarLabel?.Text;
+				return titleBarLabel == null ? null : titleBarLabel.Text;
 			}
 			set
 			{

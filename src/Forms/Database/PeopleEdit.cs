@@ -34,7 +34,7 @@ namespace MaskFit.Forms.Database
 		{
 			get
 			{
-				return titleBarLabel?.Text;
+				return titleBarLabel == null ? null : titleBarLabel.Text;
 			}
 			set
 			{

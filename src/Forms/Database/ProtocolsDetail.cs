@@ -272,7 +272,7 @@ namespace MaskFit.Forms.Database
         {
             get
             {
-                return this.titleBarLabel?.Text;
+                return this.titleBarLabel == null ? null : this.titleBarLabel.Text;
             }
             set
             {

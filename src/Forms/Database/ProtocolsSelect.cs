@@ -191,7 +191,7 @@ namespace MaskFit.Forms.Database
 
         public override string Text
         {
-            get { return titleBarLabel?.Text; }
+            get { return titleBarLabel == null ? null : titleBarLabel.Text; }
             set { titleBarLabel.Text = value; }
         }
 

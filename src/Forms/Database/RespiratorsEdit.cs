@@ -347,7 +347,7 @@ namespace MaskFit.Forms.Database
         /// </summary>
         public override string Text
         {
-            get { return titleBarLabel?.Text; }
+            get { return titleBarLabel == null ? null : titleBarLabel.Text; }
             set { titleBarLabel.Text = value; }
         }
 
