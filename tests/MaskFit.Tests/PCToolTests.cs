@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -11,20 +12,44 @@ using Xunit;
 
 namespace MaskFit.Tests
 {
-    /// <summary>The PC tool (stubs/pctool.py) driving PCToolTask over LAN and over the serial line.</summary>
+    /// <summary>The PC tool (stubs/pctool.py) driving PCToolTask over LAN, WiFi and the serial line.</summary>
     [Collection("board")]
     public class PCToolTests : IClassFixture<PCToolTests.Line>
     {
-        /// <summary>The PC-tool serial pty pair (COM2 here, the PC's end COM2-pc) and PCToolTask, a
-        /// singleton that cannot start again once stopped, running for this class's tests.</summary>
+        /// <summary>The PC-tool serial pty pair (COM2 here, the PC's end COM2-pc), the WiFi-module
+        /// stand-in on COM3 (stubs/wifi-line.sh) with one access point, the settings pointing LAN and
+        /// WiFi at it and at a free port of 127.0.0.1, and PCToolTask, a singleton that cannot start
+        /// again once stopped, running for this class's tests.</summary>
         public class Line : IDisposable
         {
             readonly Process _socat;
+            readonly int _wifi;
+            readonly PCToolSettings _pc = Settings.Instance.PCToolSettings;
+            readonly string _host, _ssid, _password;
+            readonly int _port;
+            readonly bool _dhcp;
 
             public Line()
             {
+                _host = _pc.PCToolHost;
+                _port = _pc.PCToolPort;
+                _ssid = _pc.WiFiSsid;
+                _password = _pc.WiFiPassword;
+                _dhcp = _pc.WiFiUsesDhcp;
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                _pc.PCToolHost = "127.0.0.1";
+                _pc.PCToolPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+                _pc.WiFiSsid = "Lab";
+                _pc.WiFiPassword = "secret123";
+                _pc.WiFiUsesDhcp = true;
                 File.Delete("COM2");
                 _socat = Process.Start("socat", "pty,raw,echo=0,link=COM2 pty,raw,echo=0,link=COM2-pc");
+                var psi = new ProcessStartInfo("bash", "\"" + Path.Combine(BoardFixture.Root, "stubs", "wifi-line.sh") + "\" \"" + Environment.CurrentDirectory + "\" --ap Lab/secret123")
+                { UseShellExecute = false, RedirectStandardOutput = true };
+                using (var p = Process.Start(psi))
+                    _wifi = int.Parse(p.StandardOutput.ReadLine().Trim());
                 Assert.True(BoardFixture.PumpUntil(() => File.Exists("COM2") && File.Exists("COM2-pc"), 5000));
                 PCToolTask.Instance.Start();
             }
@@ -34,6 +59,12 @@ namespace MaskFit.Tests
                 PCToolTask.Instance.Stop();
                 PCToolTask.Instance.Wait();
                 try { _socat.Kill(); } catch (Exception) { }
+                try { Process.GetProcessById(_wifi).Kill(); } catch (Exception) { }
+                _pc.PCToolHost = _host;
+                _pc.PCToolPort = _port;
+                _pc.WiFiSsid = _ssid;
+                _pc.WiFiPassword = _password;
+                _pc.WiFiUsesDhcp = _dhcp;
             }
         }
 
@@ -62,22 +93,15 @@ namespace MaskFit.Tests
         [Fact]
         public void LanSessionRunsAMacroAndTransfersDatabases()
         {
-            PCToolSettings pc = Settings.Instance.PCToolSettings;
-            string host = pc.PCToolHost, name = "PCToolTest" + Environment.TickCount;
-            int port = pc.PCToolPort;
+            string name = "PCToolTest" + Environment.TickCount;
             string db = "/Storage_Card/MaskFit/" + name + ".mfdb", copy = "/Storage_Card/MaskFit/" + name + "W.mfdb", read = Path.GetFullPath(name + ".read");
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            pc.PCToolHost = "127.0.0.1";
-            pc.PCToolPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
             Assert.True(Databases.Instance.Get("Demo").Save(name, DataSource.InternalSdCard));
             try
             {
                 Use(PCToolSettings.Connection.Serial);
                 Use(PCToolSettings.Connection.Lan);
                 PCToolTask task = PCToolTask.Instance;
-                string output = Run(() => task.Connect(), "--listen", pc.PCToolPort.ToString(), "--settle", "0",
+                string output = Run(() => task.Connect(), "--listen", Settings.Instance.PCToolSettings.PCToolPort.ToString(), "--settle", "0",
                     "PINFO", "REMOTE1", "MACRO1,Normal,1,1,1,1", "@poll 60 ^AREPORT\\sF REPORT{m}", "LISTDBS",
                     "@readdb SD " + name + ".mfdb " + read, "@writedb SD " + name + "W.mfdb " + db, "REMOTE0");
                 byte[] bytes = File.ReadAllBytes(db);
@@ -92,20 +116,45 @@ namespace MaskFit.Tests
             }
             finally
             {
-                pc.PCToolHost = host;
-                pc.PCToolPort = port;
                 foreach (string path in new[] { db, copy, read })
                     File.Delete(path);
             }
         }
 
         [Fact]
-        public void SerialRemoteOnAndOff()
+        public void WiFiSessionThroughTheModuleRunsAMacroAndReadsADatabase()
+        {
+            string name = "WiFiTest" + Environment.TickCount;
+            string db = "/Storage_Card/MaskFit/" + name + ".mfdb", read = Path.GetFullPath(name + ".read");
+            Assert.True(Databases.Instance.Get("Demo").Save(name, DataSource.InternalSdCard));
+            try
+            {
+                Use(PCToolSettings.Connection.WiFi);
+                string output = Run(() => PCToolTask.Instance.Connect(), "--listen", Settings.Instance.PCToolSettings.PCToolPort.ToString(),
+                    "REMOTE1", "MACRO1,Normal,1,1,1,1", "@poll 60 ^AREPORT\\sF REPORT{m}", "@readdb SD " + name + ".mfdb " + read, "REMOTE0");
+                Assert.Contains("AREPORT F,", output);
+                Assert.Equal(File.ReadAllBytes(db), File.ReadAllBytes(read));
+            }
+            finally
+            {
+                Use(PCToolSettings.Connection.Serial);   // the WiFi medium closes while its module runs
+                File.Delete(db);
+                File.Delete(read);
+            }
+        }
+
+        [Fact]
+        public void SerialRemoteOnOffOnThenAMacroPassesNoBoardLines()
         {
             Use(PCToolSettings.Connection.Lan);   // a fresh serial medium opens COM2 of this class
             Use(PCToolSettings.Connection.Serial);
-            string output = Run(() => true, "--serial", "COM2-pc", "REMOTE1", "REMOTE0");
-            Assert.Equal(new[] { "REMOTEOK", "REMOTEOK" }, output.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
+            string output = Run(() => true, "--serial", "COM2-pc", "REMOTE1", "REMOTE0", "REMOTE1", "MACRO1,Normal,1,1,1,1", "@poll 60 ^AREPORT\\sF REPORT{m}", "REMOTE0");
+            // While the macro runs (from its AMACRO to the last AREPORT P) only its replies reach the PC.
+            string[] lines = output.Split('\n');
+            int macro = Array.FindIndex(lines, line => line.StartsWith("AMACRO")), last = Array.FindLastIndex(lines, line => line.StartsWith("AREPORT P,"));
+            Assert.True(macro >= 0 && last > macro, output);
+            Assert.All(lines.Skip(macro).Take(last - macro + 1), line => Assert.Matches("^A(MACRO|REPORT P,)", line));
+            Assert.Equal(4, lines.Count(line => line == "REMOTEOK"));
         }
     }
 }
