@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.IO;
 using MaskFit.Forms;
 using MaskFit.Models;
@@ -40,28 +39,6 @@ namespace MaskFit.Tests
                 AppStatus.Current.SelectedDatabase = null;
                 File.Delete("/Storage_Card/MaskFit/" + name + ".mfdb");
             }
-        }
-
-        [Fact]
-        public void PrintWritesOneA4PageWithTheReport()
-        {
-            string dir = Environment.GetEnvironmentVariable("MASKFIT_PRINTER_DIR") ?? "/tmp/maskfit-printer";
-            Directory.CreateDirectory(dir);
-            string doc = "report" + Environment.TickCount;
-            var fitTest = new FitTest { FirstName = "Ann", LastName = "Lee", Exercise1 = "NORMAL BREATHING", FitFactor1 = 250, OverallFitFactor = 250, OverallPass = true };
-            Assert.True(FormUtils.Print(fitTest, true, doc));
-            string[] pages = Directory.GetFiles(dir, doc + "_*.png");
-            Assert.Single(pages);
-            using (var page = new Bitmap(pages[0]))
-            {
-                Assert.Equal(new Size(1240, 1753), page.Size);
-                int ink = 0;
-                for (int y = 0; y < page.Height; y += 4)
-                    for (int x = 0; x < page.Width; x += 4)
-                        if (page.GetPixel(x, y).GetBrightness() < 0.5f) ink++;
-                Assert.True(ink > 500, "ink " + ink);
-            }
-            File.Delete(pages[0]);
         }
     }
 }

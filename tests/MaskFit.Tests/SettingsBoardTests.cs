@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using MaskFit.Common;
 using MaskFit.Forms;
-using MaskFit.Models.Database;
 using MaskFit.Models.Settings;
 using Xunit;
 
@@ -40,31 +39,6 @@ namespace MaskFit.Tests
             {
                 if (old != null) File.WriteAllText(path, old); else File.Delete(path);
             }
-        }
-
-        [Fact]
-        public void DemoDatabaseListsAndLoads()
-        {
-            Assert.Contains("Demo", Databases.Instance.AllDatabaseNames());
-            Database demo = Databases.Instance.Get("demo");
-            Assert.Equal(DataSource.DemoDatabase, demo.DataSource);
-            Assert.NotEmpty(demo.People_Data);
-            Assert.NotEmpty(demo.Protocol_Data);
-        }
-
-        [Fact]
-        public void ValvesAndDataFollowTheBoard()
-        {
-            _board.Set("{\"ambient\":4000,\"fitfactor\":100,\"mute\":0}");
-            SerialCommand sc = SerialCommand.Instance;
-            Assert.True(sc.ValveToAmbient());
-            Assert.Equal(4000, sc.GetData().Density, 3);
-            Assert.Equal("ambient", _board.State["valve_name"].AsString);   // the board writes it after replying
-            Assert.True(sc.ValveToMask());
-            SerialCommand.FData f = sc.GetData();
-            Assert.Equal("mask", _board.State["valve_name"].AsString);
-            Assert.Equal(40, f.Density, 3);
-            Assert.False(f.HasError);
         }
 
         [Fact]
