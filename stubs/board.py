@@ -169,16 +169,16 @@ class Board:
         if fixed is not None:
             return num(fixed)
         on = self.powered
-        # labels as the maintenance page (HiddenPage) shows them
+        # AI1..AI8, as the maintenance page (HiddenPage) numbers them
         return [
-            2.50 if on else 0.0,                                    # AI1(+5V)
-            5.0 * self.wp1 / 737 if on and self.pump else 0.0,       # AI2(Battery)
-            5.0 * min(self.wp4, 50000) / 50000 if on and self.spump else 0.0,  # AI3(LD)
-            5.0 * min(self.wvp, 255) / 255 if on and self.peltier else 0.0,    # AI4(CPC)
-            (1.00 + (1.50 if self.pump else 0.0)) if on else 0.0,   # AI5(PeltierV)
-            0.75 if on else 0.0,                                    # AI6(PeltierI)
-            2.50 if on else 0.0,                                    # AI7(Temp)
-            3.00 if on else 0.0,                                    # AI8(Temp2)
+            2.50 if on else 0.0,                                    # AI1
+            5.0 * self.wp1 / 737 if on and self.pump else 0.0,       # AI2
+            5.0 * min(self.wp4, 50000) / 50000 if on and self.spump else 0.0,  # AI3
+            5.0 * min(self.wvp, 255) / 255 if on and self.peltier else 0.0,    # AI4
+            (1.00 + (1.50 if self.pump else 0.0)) if on else 0.0,   # AI5
+            0.75 if on else 0.0,                                    # AI6
+            2.50 if on else 0.0,                                    # AI7
+            3.00 if on else 0.0,                                    # AI8
         ][n - 1]
 
     # --- commands -------------------------------------------------------------------------
