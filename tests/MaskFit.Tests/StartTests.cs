@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using MaskFit.Common;
 using MaskFit.Forms;
 using MaskFit.Models.Json;
+using MaskFit.Models.Settings;
 using MaskFit.Tasks;
 using Xunit;
 
@@ -59,6 +60,10 @@ namespace MaskFit.Tests
             string stored = _board.State["cdate"].AsString;
             DateTime calibrated = DateTime.Today.AddDays(-400);
             _board.Set("{\"cdate\":\"" + calibrated.ToString("yyyyMMdd") + "\"}");
+            // The board's date counts only while no date was saved in Device Info.
+            DeviceInfo info = Settings.Instance.DeviceInfo;
+            string savedDate = info.CalibrationDate, savedDueDate = info.CalibrationDueDate;
+            info.CalibrationDate = info.CalibrationDueDate = "";
             try
             {
                 string warning;
@@ -77,6 +82,9 @@ namespace MaskFit.Tests
             finally
             {
                 _board.Set("{\"cdate\":\"" + stored + "\"}");
+                info.CalibrationDate = savedDate;
+                info.CalibrationDueDate = savedDueDate;
+                FormUtils.Save(Settings.Instance, false);
             }
         }
 
