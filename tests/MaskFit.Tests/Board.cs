@@ -109,6 +109,12 @@ namespace MaskFit.Tests
             return timer;
         }
 
+        /// <summary>The settings read anew from the settings file, as the program reads them at start.</summary>
+        internal static MaskFit.Models.Settings.Settings LoadSettings()
+        {
+            return (MaskFit.Models.Settings.Settings)Activator.CreateInstance(typeof(MaskFit.Models.Settings.Settings), true);
+        }
+
         /// <summary>A new SD-card database made from the demo one, selected as the current database.</summary>
         internal static Database NewSdDatabase()
         {

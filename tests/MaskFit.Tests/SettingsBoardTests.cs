@@ -13,8 +13,6 @@ namespace MaskFit.Tests
         readonly BoardFixture _board;
         public SettingsBoardTests(BoardFixture board) { _board = board; }
 
-        static Settings Load() { return (Settings)Activator.CreateInstance(typeof(Settings), true); }
-
         [Fact]
         public void SettingsLoadDefaultsThenTheSavedFile()
         {
@@ -23,14 +21,14 @@ namespace MaskFit.Tests
             try
             {
                 File.Delete(path);
-                Settings s = Load();
+                Settings s = Ui.LoadSettings();
                 Assert.Equal(5001, s.PCToolSettings.GeneratorPort);
                 Assert.Equal(20, s.ValidationCheckSettings.MinMaskSampleTime);
                 s.PCToolSettings.GeneratorPort = 6123;
                 s.ValidationCheckSettings.MinMaskSampleTime = 3;
                 s.DailyCheckSettings.MaximumFitFactor = 777;   // below the allowed 10000
                 Assert.True(FormUtils.Save(s, false));
-                Settings back = Load();
+                Settings back = Ui.LoadSettings();
                 Assert.Equal(6123, back.PCToolSettings.GeneratorPort);
                 Assert.Equal(3, back.ValidationCheckSettings.MinMaskSampleTime);
                 Assert.Equal(10000, back.DailyCheckSettings.MaximumFitFactor);   // that section keeps its default

@@ -25,8 +25,6 @@ namespace MaskFit.Tests
         readonly BoardFixture _board;
         public SetupTests(BoardFixture board) { _board = board; }
 
-        static Settings Load() { return (Settings)Activator.CreateInstance(typeof(Settings), true); }
-
         /// <summary>Runs the test, then puts the settings file back and hands its reload to restore.</summary>
         static void KeepingSettings(Action<Settings> restore, Action test)
         {
@@ -35,7 +33,7 @@ namespace MaskFit.Tests
             finally
             {
                 if (old != null) File.WriteAllText(SettingsFile, old); else File.Delete(SettingsFile);
-                restore(Load());
+                restore(Ui.LoadSettings());
             }
         }
 
@@ -74,7 +72,7 @@ namespace MaskFit.Tests
                 PointF near = PrintTestPage(form, 0.40m, 0.20m);
                 PointF far = PrintTestPage(form, 1.40m, 1.00m);
                 Ui.Click(form, "Exit_button_Click");
-                PrinterSetup setup = Load().PrinterSetup;
+                PrinterSetup setup = Ui.LoadSettings().PrinterSetup;
                 Assert.Equal(140, setup.TopMargin);
                 Assert.Equal(100, setup.LeftMargin);
                 Assert.InRange(far.Y - near.Y, 0.98, 1.02);
@@ -92,7 +90,7 @@ namespace MaskFit.Tests
                 ((TextBox)Ui.Field(form, "hostTextBox")).Text = "127.0.0.1";
                 ((TextBox)Ui.Field(form, "portTextBox")).Text = "5123";
                 Ui.Click(form, "saveButton_Click");
-                PCToolSettings pc = Load().PCToolSettings;
+                PCToolSettings pc = Ui.LoadSettings().PCToolSettings;
                 Assert.Equal("127.0.0.1", pc.PCToolHost);
                 Assert.Equal(5123, pc.PCToolPort);
 
@@ -143,7 +141,7 @@ namespace MaskFit.Tests
                         Ui.Click(form, "saveButton_Click");
                     Ui.Click(form, "exitButton_Click");
 
-                    GlobalSettings g = Load().GlobalSettings;
+                    GlobalSettings g = Ui.LoadSettings().GlobalSettings;
                     Assert.Equal(!sound, g.BuzzerSound);
                     Assert.Equal(saveMode.Items[1], g.SaveFitTestsToDatabase);
                     Assert.Equal(52000, g.HighConcWarningLevel);
@@ -209,7 +207,7 @@ namespace MaskFit.Tests
                     ((NumericUpDown)Ui.Field(form, boxes[i])).Value = 31 + i;
                 Ui.Click(form, "saveButton_Click_1");
                 Ui.Click(form, "exitButton_Click_1");
-                ValidationCheckSettings v = Load().ValidationCheckSettings;
+                ValidationCheckSettings v = Ui.LoadSettings().ValidationCheckSettings;
                 Assert.Equal(Enumerable.Range(31, 8), new[] { v.MinMaskPurgeTime, v.MinMaskSampleTime, v.ZeroMaskPurgeTime, v.ZeroMaskSampleTime,
                     v.MaxAmbientPurgeTime, v.MaxAmbientSampleTime, v.MaxMaskPurgeTime, v.MaxMaskSampleTime });
             });
