@@ -90,10 +90,38 @@ namespace MaskFit.Tests
                 Ui.Click(form, "newButton_Click");
                 dialogs.AssertDone();
             }
+            // The demo database's "Maker M1 Half" sorts after the new respirator; the new one is selected.
+            Assert.Equal("Acme", ((Respirator)((ComboBox)Ui.Field(form, "respiratorListComboBox")).SelectedItem).Manufacturer);
             Ui.Click(form, "exitButton_Click");
             var reloaded = Databases.Instance.Get(db.DatabaseName);
             db.Delete();
             Assert.Contains(reloaded.Respirator_Data, r => r.Manufacturer == "Acme" && r.Model == "R7" && r.MaskStyle == "Full" && r.FitFactorPassLevel == 250.5);
+        }
+
+        [Fact]
+        public void PersonAddedInPeopleEditIsInTheReloadedDatabase()
+        {
+            var db = Ui.NewSdDatabase();
+            var form = new PeopleSelect(false);
+            form.Show();
+            using (Ui.AnswerYes())
+            using (var dialogs = new Dialogs(("PeopleEdit", f =>
+            {
+                Enter(f, "lastNameTextBox", "Abara");
+                Enter(f, "firstNameTextBox", "Rita");
+                Enter(f, "idNumberTextBox", "ID-77");
+                Ui.Click(f, "Save_button_Click");
+            })))
+            {
+                Ui.Click(form, "New_button_Click");
+                dialogs.AssertDone();
+            }
+            // The demo database's "Doe, Jane" sorts after the new person; the new one is selected.
+            Assert.Equal("Abara", ((People)((ComboBox)Ui.Field(form, "peopleComboBox")).SelectedItem).LastName);
+            Ui.Click(form, "Exit_button_Click");
+            var reloaded = Databases.Instance.Get(db.DatabaseName);
+            db.Delete();
+            Assert.Contains(reloaded.People_Data, p => p.LastName == "Abara" && p.FirstName == "Rita" && p.IdNumber == "ID-77");
         }
 
         [Fact]

@@ -255,25 +255,6 @@ namespace MaskFit.Tests
             Assert.InRange(tick.FitFactor, 396, 404);
         }
 
-        [Fact]
-        public void PersonAddedInPeopleEditIsInTheReloadedDatabase()
-        {
-            var db = Ui.NewSdDatabase();
-            using (Ui.AnswerYes())
-            {
-                var form = new PeopleEdit(true);
-                form.Show();
-                ((TextBox)Ui.Field(form, "lastNameTextBox")).Text = "Roe";
-                ((TextBox)Ui.Field(form, "firstNameTextBox")).Text = "Rita";
-                ((TextBox)Ui.Field(form, "idNumberTextBox")).Text = "ID-77";
-                Ui.Click(form, "Save_button_Click");
-                Assert.Equal(DialogResult.OK, form.DialogResult);
-            }
-            var reloaded = Databases.Instance.Get(db.DatabaseName);
-            db.Delete();
-            Assert.Contains(reloaded.People_Data, p => p.LastName == "Roe" && p.FirstName == "Rita" && p.IdNumber == "ID-77");
-        }
-
         /// <summary>The maintenance page shows the board's pump, concentration and, once the pro mode is turned
         /// on in the time settings its Setting button opens, the sheath pump; Set sends the pump value.</summary>
         [Fact]

@@ -221,9 +221,9 @@ namespace MaskFit.Forms.Database
                 prepareDisplayList(currDatabase);
 
                 peopleComboBox.DataSource = CreateDataSource(currDatabase.People_Data);
-                // The combo holds Count + 1 entries with the blank first, so index Count is the
-                // last entry in sorted order.
-                peopleComboBox.SelectedIndex = currDatabase.People_Data.Count;
+                // The dialog hands out the person it added; that very record is selected in the
+                // rebuilt list.
+                peopleComboBox.SelectedIndex = ((List<People>)peopleComboBox.DataSource).IndexOf(dlg.NewEntry);
 
                 // The handler is called directly so the fields refresh even when the index set
                 // above was unchanged and raised no event.

@@ -340,9 +340,9 @@ namespace MaskFit.Forms.Database
 				}
 				respiratorListComboBox.DataSource = createDataSource(currDatabase.Respirator_Data);
 
-				// The rebuilt list holds Count+1 items, so Count is its last index, the last name
-				// in sort order.
-				respiratorListComboBox.SelectedIndex = currDatabase.Respirator_Data.Count;
+				// The dialog hands out the respirator it added; that very record is selected in
+				// the rebuilt list.
+				respiratorListComboBox.SelectedIndex = ((List<Respirator>)respiratorListComboBox.DataSource).IndexOf(newRespForm.NewEntry);
 
 				// Runs the handler directly so the grid, Next button and N95 box follow the
 				// rebuilt list.

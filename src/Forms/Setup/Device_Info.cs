@@ -279,7 +279,7 @@ namespace MaskFit.Forms.Setup
                 this.picVersionValueLabel.Location = new Point(283, 328);
                 this.picVersionLabel.BringToFront();
                 this.picVersionValueLabel.BringToFront();
-                this.panel1.Location = new Point(286, 35);              
+                this.custumDateTextBox.Location = new Point(286, 35);              
             }
             _datetimetask = new DateTimeTask();
             _datetimetask.DateTimeTick += new DateTimeTickEventHandler(datetimetask_DateTimeTick);
