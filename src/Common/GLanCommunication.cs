@@ -278,8 +278,11 @@ namespace MaskFit.Common
             // again, so the total wait can exceed one timeout.
             do
             {
+                EventWaitHandle waitHandle = _inputWaitHandle;
+                if (_connectionClosed || waitHandle == null)
+                    throw new ObjectDisposedException("Connection closed");
                 // Not using signaling leads to blocking the reader thread
-                if (_inputWaitHandle.WaitOne(_readTimeoutMilliSec, false))
+                if (waitHandle.WaitOne(_readTimeoutMilliSec, false))
                 {
                     lock (_buffers)
                     {
@@ -376,7 +379,7 @@ namespace MaskFit.Common
         /// <param name="count"></param>
         public void Write(byte[] buffer, int offset, int count)
         {
-            if (Connect())
+            if (IsConnected || Connect())
             {
                 _tcpStream.Write(buffer, offset, count);
             }
