@@ -514,7 +514,7 @@ namespace MaskFit.Common
                         // a later pass.
                         if (len < 0 || len > buff.Length - (posStart + 4))
                             return;
-                        var data = System.Text.Encoding.ASCII.GetString(buff.Bytes, posStart + 4, len);
+                        var data = System.Text.Encoding.ASCII.GetString(buff.Bytes, buff.Offset + posStart + 4, len);
                         var lines = data.Split('\r').Select(line => line.TrimEnd('\n'));
                         lock (_lines)
                         {
@@ -561,7 +561,7 @@ namespace MaskFit.Common
             int posStart = buff.IndexOf(DISCONNECTBytes);
             if (posStart >= 0)
             {
-                var data = System.Text.Encoding.ASCII.GetString(buff.Bytes, posStart, buff.Length - posStart);
+                var data = System.Text.Encoding.ASCII.GetString(buff.Bytes, buff.Offset + posStart, buff.Length - posStart);
                 var fields = data.Split(' ');
                 var len = (fields.Length >= 2) ? fields[1].Length : 0;
                 if (len == 0)
