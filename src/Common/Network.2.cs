@@ -571,12 +571,12 @@ namespace MaskFit.Common
                 int num_entries = Marshal.ReadInt32(buffer);
 
                 // Skips the 4-byte count to reach the first row. The address arithmetic is done in
-                // a 32-bit int.
-                int dwBooksMarFormat = (int)buffer + 4;
+                // a 64-bit long.
+                long dwBooksMarFormat = buffer.ToInt64() + 4;
                 for (int index = 0; index < num_entries; index++)
                 {
                     // Row n starts at buffer + 4 + n * 24.
-                    IntPtr rowPtr = (IntPtr)((dwBooksMarFormat) + (index * i));
+                    IntPtr rowPtr = new IntPtr((dwBooksMarFormat) + (index * i));
                     MIB_IPADDRROW mibIpRow = (MIB_IPADDRROW)Marshal.PtrToStructure(rowPtr, typeof(MIB_IPADDRROW));
                     // _address is stored in network byte order. NetworkToHostOrder moves the first
                     // octet into the high byte, which is what IPToString prints first.
