@@ -11,7 +11,7 @@ namespace MaskFit.Common
 
         public UnderlineBox(Rectangle rect, int dpi) : base(rect)
         {
-            OffsetYMM = rect.Height * 0.8;
+            OffsetYMM = rect.Height * 0.8 / MMToPrinterCoord(1, dpi);
             LineWidthMM = 0.3;
             _dpi = dpi;
         }
