@@ -127,18 +127,26 @@ namespace MaskFit.Common {
 
             IntPtr hPen = PlatformAPI.CreatePen(border_dash, (int)border.Width, PlatformAPI.GetColorRef(border.Color));
             IntPtr hBrush = PlatformAPI.CreateSolidBrush(PlatformAPI.GetColorRef(color));
+            IntPtr hOldPen = IntPtr.Zero;
+            IntPtr hOldBrush = IntPtr.Zero;
             try {
                 // Moves the brush origin to the rectangle corner; the previous origin is written
                 // into point so the finally block can restore it.
                 PlatformAPI.SetBrushOrgEx(hdc, rectangle.Left, rectangle.Top, ref point);
-                PlatformAPI.SelectObject(hdc, hPen);
-                PlatformAPI.SelectObject(hdc, hBrush);
+                hOldPen = PlatformAPI.SelectObject(hdc, hPen);
+                hOldBrush = PlatformAPI.SelectObject(hdc, hBrush);
                 PlatformAPI.RoundRect(hdc, rectangle.Left, rectangle.Top, rectangle.Right, rectangle.Bottom, ellipseSize.Width, ellipseSize.Height);
             }
             finally {
                 // Cleanup runs even if drawing throws, so the handle always goes back to the
                 // Graphics object and the pen and brush are freed.
                 PlatformAPI.SetBrushOrgEx(hdc, point.X, point.Y, ref point);
+                if (hOldPen != IntPtr.Zero) {
+                    PlatformAPI.SelectObject(hdc, hOldPen);
+                }
+                if (hOldBrush != IntPtr.Zero) {
+                    PlatformAPI.SelectObject(hdc, hOldBrush);
+                }
                 PlatformAPI.DeleteObject(hPen);
                 PlatformAPI.DeleteObject(hBrush);
                 graphics.ReleaseHdc(hdc);
