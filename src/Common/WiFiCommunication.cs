@@ -483,7 +483,7 @@ namespace MaskFit.Common
 					if (serverCID == _cid)
 					{
 						int len = int.Parse(((char)buffer[lenInd]).ToString() + ((char)buffer[lenInd+1]).ToString() + ((char)buffer[lenInd+2]).ToString() + ((char)buffer[lenInd+3]).ToString());
-						string rawLine = Encoding.ASCII.GetString(buffer.Bytes, lenInd+4, len);
+						string rawLine = Encoding.ASCII.GetString(buffer.Bytes, buffer.Offset + lenInd+4, len);
 						// Lines are split on CR and trailing LFs are trimmed. Empty lines are
 						// dropped, and the waiter is signalled only if at least one line was
 						// queued.
@@ -522,7 +522,7 @@ namespace MaskFit.Common
 			int DISCONNECTInd = buff.IndexOf(DISCONNECTBytes);
 			if (DISCONNECTInd >= 0)
 			{
-				string line = Encoding.ASCII.GetString(buff.Bytes, DISCONNECTInd, buff.Length - DISCONNECTInd);
+				string line = Encoding.ASCII.GetString(buff.Bytes, buff.Offset + DISCONNECTInd, buff.Length - DISCONNECTInd);
 				string[] connectionInfo = line.Split(new char[] { ' ' });
 				// Only the first character of the token after "DISCONNECT" is compared with the
 				// stored ids.
