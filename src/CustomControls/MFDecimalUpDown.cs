@@ -290,7 +290,6 @@ namespace MaskFit.CustomControls
         valueLabel.Text = Value.ToString(_labelFormat);
         Value += increment;
         updateUpDownEnabled();
-        notifyValueChange();
       }
     }
 
@@ -302,7 +301,6 @@ namespace MaskFit.CustomControls
         valueLabel.Text = Value.ToString(_labelFormat);
         Value -= decrement;
         updateUpDownEnabled();
-        notifyValueChange();
       }
     }
 
