@@ -54,7 +54,7 @@ namespace MaskFit.CustomControls
         /// Set whenever cells, counts or grid flags change. rearrangeCell recomputes sizes and
         /// positions only while it is set.
         /// </summary>
-        private bool _needsRearrageCells = false;
+        private bool _needsRearrageCells = true;
 
 
         /// <summary>
@@ -123,6 +123,13 @@ namespace MaskFit.CustomControls
                     for (int j = 0; j < newColumnCount; j++)
                     {
                         newCells[j] = cells[i][j];
+                    }
+                    for (int j = newColumnCount; j < oldColumnCount; j++)
+                    {
+                        if (cells[i][j] != null)
+                        {
+                            this.Controls.Remove(cells[i][j]);
+                        }
                     }
                     cells[i] = newCells;
                 }
