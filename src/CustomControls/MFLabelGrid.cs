@@ -33,7 +33,7 @@ namespace MaskFit.CustomControls
         /// <summary>
         /// Set by every layout change. rearrangeCell does work only while this is true.
         /// </summary>
-        private bool _needsRearrageCells = false;
+        private bool _needsRearrageCells = true;
 
         private int[] _widths;
         private int[] _heights;
@@ -128,6 +128,14 @@ namespace MaskFit.CustomControls
                     {
                         newCells[j] = cells[i][j];
                     }
+                    for (int j = newColumnCount; j < oldColumnCount; j++)
+                    {
+                        if (cells[i][j] != null)
+                        {
+                            this.Controls.Remove(cells[i][j]);
+                        }
+                    }
+                    cells[i] = newCells;
                 }
                 bool[] segLines = new bool[newColumnCount + 1];
                 for (int i = 0; i < newColumnCount + 1; i++)
