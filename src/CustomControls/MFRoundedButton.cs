@@ -123,7 +123,7 @@ namespace MaskFit.CustomControls {
 
       Color foreColor = this.Enabled == true ? this.ForeColor : Color.Gray;
       // Every line is drawn into the rectangle TextLine returns; the base version gives each line
-      // the full client area.
+      // an equal horizontal band of the client area.
       for (int i = 0; i < this.lines.Length; i++) {
 
         Rectangle lineRect = this.TextLine (i);
@@ -152,7 +152,10 @@ namespace MaskFit.CustomControls {
     protected virtual Rectangle TextLine (Int32 i) {
       Rectangle rect = this.ClientRectangle;
 
-      return new Rectangle (0, 0, rect.Width, rect.Height);
+      Int32 count = this.lines.Length;
+      Int32 top = rect.Height * i / count;
+      Int32 bottom = rect.Height * (i + 1) / count;
+      return new Rectangle (0, top, rect.Width, bottom - top);
     }
   }
 }
