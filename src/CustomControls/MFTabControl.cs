@@ -280,9 +280,12 @@ namespace MaskFit.CustomControls
       {
         MFTabPage curIndex = _tabPages[_selectedIndex];
         Controls.Remove(curIndex);
-        MFTab tab = tabList[_selectedIndex];
-        tab.IsSelected = false;
-        tab.Invalidate();
+        if (_selectedIndex < tabList.Count)
+        {
+          MFTab tab = tabList[_selectedIndex];
+          tab.IsSelected = false;
+          tab.Invalidate();
+        }
       }
 
       // An index outside the pages leaves no page shown, but it is still stored and the event
