@@ -18,7 +18,7 @@ namespace MaskFit.CustomControls
       Control toInsert;
       // Buttons tagged "MFButton" or "MFHiddenButton" are swapped for wrappers; all other controls
       // are added unchanged.
-      foreach (Control ctrl in tabPage.Controls)
+      foreach (Control ctrl in new System.Collections.ArrayList(tabPage.Controls))
       {
         toInsert = ctrl;
         if (ctrl is Button && (string)ctrl.Tag == "MFButton")
