@@ -307,6 +307,7 @@ namespace MaskFit.Forms.Common
             panel.Message = message;
             // Without a detail text the detail label is hidden, leaving its area to the picture.
             panel.detailLabel.Visible = false;
+            panel.pictureBox1.Visible = true;
             if (vs.ModelSel)
             {
                 panel.pictureBox1.Image = MaskFit.Properties.Resources.Logo_N95;
@@ -329,6 +330,7 @@ namespace MaskFit.Forms.Common
             panel.Message = message;
             panel.Text = caption;
             panel.detailLabel.Visible = false;
+            panel.pictureBox1.Visible = true;
 
             if (vs.ModelSel)
             {
@@ -362,6 +364,7 @@ namespace MaskFit.Forms.Common
             panel.Message = message;
             panel.Text = caption;
             panel.detailLabel.Visible = false;
+            panel.pictureBox1.Visible = true;
 
             if (vs.ModelSel)
             {
