@@ -272,6 +272,8 @@ namespace MaskFit.Forms.Database
 
 			if (saved)
 			{
+				_datetimetask.Stop();
+				_datetimetask = null;
 				this.DialogResult = DialogResult.OK;
 				this.Close();
 			}
