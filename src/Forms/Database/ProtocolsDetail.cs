@@ -499,11 +499,12 @@ namespace MaskFit.Forms.Database
             if (FormUtils.IsDisableClick()) {
                 return;
             }
-            // Edit mode asks for confirmation only when nothing was saved. The result is OK once
+            // Edit mode asks for confirmation when nothing was saved or edits followed the last
+            // save. The result is OK once
             // any save has happened, so the caller can tell that the database changed. Read-only
             // mode always returns OK.
             if (!_isDetail) {
-                if (!_hasSave && !FormUtils.ConfirmDisposeChanges()) {
+                if ((!_hasSave || _hasInputChanges) && !FormUtils.ConfirmDisposeChanges()) {
                     return;
                 }
                 if (_hasSave) {
