@@ -105,7 +105,7 @@ namespace MaskFit.Forms.Database
             _deleteButton.Text = Resources.BTN_Delete;
             deleteButton = new MFRoundedButton(_deleteButton, true);
             deleteButton.Click += deleteButton_Click;
-            deleteButton.Visible = false;
+            deleteButton.Visible = !_new;
 
             //button position
             okButton.Location = new Point(625,420);
@@ -157,6 +157,7 @@ namespace MaskFit.Forms.Database
 
             // A step whose name is null or empty counts as an unused slot, so opening one starts a
             // new exercise rather than an edit.
+            newExerciseNameTextBox.TextChanged -= newExerciseNameTextBox_TextChanged;
             _new = string.IsNullOrEmpty(protocol.Step[exerciseIndex].Exercise);
             if (_new)
             {
@@ -170,18 +171,19 @@ namespace MaskFit.Forms.Database
                         break;
                     }
                 }
-                deleteButton.Visible = false;
+                _deleteButton.Visible = false;
 
                 // New exercises default to 40 seconds, inside the designer range of 10 to 99.
-                maskSampleTimeUpDown.Value = new decimal(40);
+                __maskSampleTimeUpDown.Value = new decimal(40);
                 newExerciseNameTextBox.Text = Resources.DFLT_ExerciseName + " " + (exerciseIndex + 1);
             }
             else
             {
-                maskSampleTimeUpDown.Value = protocol.Step[exerciseIndex].MaskSample;
+                __maskSampleTimeUpDown.Value = protocol.Step[exerciseIndex].MaskSample;
                 newExerciseNameTextBox.Text = protocol.Step[exerciseIndex].Exercise;
             }
             _exerciseIndex = exerciseIndex;
+            newExerciseNameTextBox.TextChanged += newExerciseNameTextBox_TextChanged;
 
             //制御
             if (exerciseIndex == 0)
@@ -193,7 +195,7 @@ namespace MaskFit.Forms.Database
                 excludeCheckBox.Checked = protocol.Step[exerciseIndex].Exclude;
             }
             
-            // Filling the fields above raises TextChanged, which sets this flag. Clearing it here
+            // Filling the fields above can set this flag. Clearing it here
             // means only the user's own edits trigger the discard prompt.
             _hasInputChanges = false;
             FormUtils.setDisplayStartTime();
