@@ -530,7 +530,8 @@ namespace MaskFit.Forms.Database
 
             // The uniqueness check runs on the trimmed text before a blank name is replaced. The
             // replacement is the generated default, which was free when the dialog opened.
-            if (database.IsNewProtocolName(newProtocolName))
+            if (database.IsNewProtocolName(newProtocolName)
+                || (_originalProtocol != null && newProtocolName == _originalProtocol.ProtocolName))
             {
                 if (newProtocolName.Length == 0)
                 {
@@ -539,6 +540,8 @@ namespace MaskFit.Forms.Database
                 // Write the final name back, because CreateProtocol reads it from the text box
                 // after the dialog closes.
                 protocolNameTextBox.Text = newProtocolName;
+                _datetimetask.Stop();
+                _datetimetask = null;
                 DialogResult = DialogResult.OK;
                 Close();
             }
