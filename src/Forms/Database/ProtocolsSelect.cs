@@ -623,13 +623,12 @@ namespace MaskFit.Forms.Database
         {
             int ind = 0;
 
-            // Setting SelectedIndex for each item fires the selection handler once per item tried,
-            // with its class check and due-date update. When nothing matches, the last item is
-            // left selected until the caller applies the returned 0.
-            for (int i = 0; i < protocolListComboBox.Items.Count; i++)
+            // The names are read from the data source, so the selection handler does not run
+            // while searching.
+            List<Protocol> items = protocolListComboBox.DataSource as List<Protocol>;
+            for (int i = 0; items != null && i < items.Count; i++)
             {
-                this.protocolListComboBox.SelectedIndex = i;
-                if (ProtocolName.Equals(this.protocolListComboBox.Text))
+                if (ProtocolName.Equals(items[i].ProtocolName))
                 {
                     return i;
                 }
