@@ -17,6 +17,10 @@ namespace MaskFit.Forms.Hidden {
            // is the local rate changed to match.
            gs2100Port.Open();
           gs2100Port.WriteLine("ATB=115200");
+            while (gs2100Port.BytesToWrite > 0) {
+                System.Threading.Thread.Sleep(1);
+            }
+            gs2100Port.BaseStream.Flush();
             gs2100Port.BaudRate = 115200;
 
         }
