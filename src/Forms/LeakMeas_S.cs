@@ -172,7 +172,7 @@ namespace MaskFit.Forms {
 				Respirator respirator = currDatabase.Respirator_Data[0];
 				// The list is sorted by DisplayName while Respirator_Data is not, so the match is
 				// made by name and not by index. The first respirator is used if no name matches.
-				for (int i = 0; i < respiratorListComboBox.Items.Count; i++) {
+				for (int i = 0; i < currDatabase.Respirator_Data.Count; i++) {
 					if (respiratorListComboBox.Text == currDatabase.Respirator_Data[i].DisplayName) {
 						respirator = currDatabase.Respirator_Data[i];
 						break;

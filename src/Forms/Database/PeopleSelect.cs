@@ -314,7 +314,7 @@ namespace MaskFit.Forms.Database
             {
                 // If no DisplayName equals the combo text, this first entry stays selected.
                 People selectedPeople = currDatabase.People_Data[0];
-                for (int i = 0; i < peopleComboBox.Items.Count; i++)
+                for (int i = 0; i < currDatabase.People_Data.Count; i++)
                 {
                     // The match is by DisplayName because combo order and People_Data order
                     // differ. With duplicate names, the first one in People_Data order wins.

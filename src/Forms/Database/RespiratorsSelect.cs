@@ -457,7 +457,7 @@ namespace MaskFit.Forms.Database
 				// on Respirator_Data. The record is found by DisplayName instead. If names repeat,
 				// the first one in database order wins, and the first record is the fallback.
 				Respirator resp = currDatabase.Respirator_Data[0];
-				for (int i = 0; i < respiratorListComboBox.Items.Count; i++)
+				for (int i = 0; i < currDatabase.Respirator_Data.Count; i++)
 				{
 					if ((this.respiratorListComboBox.Text == currDatabase.Respirator_Data[i].DisplayName))
 					{
