@@ -126,7 +126,7 @@ public class NewMainWindow : Form
 
         // The current UI language from the registry is kept as LocalId, which decides database
         // handling for the fit check.
-        AppStatus.Current.LocalId = Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\MUI", "CurLang", "").ToString();
+        AppStatus.Current.LocalId = Convert.ToString(Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\MUI", "CurLang", ""));
 
 		// The taskbar is hidden and the work area below is set to the full screen bounds, so the
 		// maximized window can cover the whole display.
@@ -359,7 +359,7 @@ public class NewMainWindow : Form
 	/// </summary>
 	private void powerTask_DidTerminate(object sender, TaskDidTerminateEventArgs e)
 	{
-		startPowerTask();
+		PowerTask.Instance.Start();
 	}
 
 	private void startPCToolTask()
