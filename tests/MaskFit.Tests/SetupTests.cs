@@ -127,6 +127,7 @@ namespace MaskFit.Tests
                 {
                     bool sound = Settings.Instance.GlobalSettings.BuzzerSound;
                     double reboots = _board.State["reboot_count"].AsDouble.Value;
+                    Settings.Instance.GlobalSettings.GeneratorONValueN95 = 2000;   // stored, its row hidden (ModelSel off)
                     var form = new Global_Settings();
                     form.Show();
                     ((CheckBox)Ui.Field(form, "soundONCheckBox")).Checked = !sound;
@@ -147,6 +148,7 @@ namespace MaskFit.Tests
                     Assert.Equal(52000, g.HighConcWarningLevel);
                     Assert.Equal(1500, g.GeneratorONValue);
                     Assert.Equal(2500, g.GeneratorOFFValue);
+                    Assert.Equal(2000, g.GeneratorONValueN95);
                     Assert.Contains(">1036<", File.ReadAllText(registry));
                     Assert.True(BoardFixture.PumpUntil(() => _board.State["reboot_count"].AsDouble.Value > reboots, 5000));
                 }

@@ -235,8 +235,11 @@ namespace MaskFit.Forms.Setup
 			g.GeneratorON = GeneratorcheckBox.Checked;
 			g.GeneratorONValue = int.Parse(GeneratorONtextBox.Text);
 			g.GeneratorOFFValue = int.Parse(GeneratorOFFtextBox.Text);
-			g.GeneratorONValueN95 = int.Parse(GeneratorONN95textBox.Text);//Add
-			g.GeneratorOFFValueN95 = int.Parse(GeneratorOFFN95textBox.Text);//Add
+			if (AF9Model.ModelSel)
+			{
+				g.GeneratorONValueN95 = int.Parse(GeneratorONN95textBox.Text);//Add
+				g.GeneratorOFFValueN95 = int.Parse(GeneratorOFFN95textBox.Text);//Add
+			}
 
 			// Settings are written before the language step, so they are already stored if the
 			// user accepts the reboot below.
@@ -327,12 +330,12 @@ namespace MaskFit.Forms.Setup
 				// The N95 text boxes share this handler, so Enter in any ON box checks both pairs.
 				// An ON value not below its OFF value is reset to the last saved ON value. For
 				// example, ON 5000 with OFF 3000 reverts ON to the stored value.
-				if (Int32.Parse(GeneratorONtextBox.Text) >= Int32.Parse(GeneratorOFFtextBox.Text))
+				if ((GeneratorONtextBox.Text != "") && (GeneratorOFFtextBox.Text != "") && (Int32.Parse(GeneratorONtextBox.Text) >= Int32.Parse(GeneratorOFFtextBox.Text)))
 				{
 					GeneratorONtextBox.Text = g.GeneratorONValue.ToString();
 				}
 //Add BEG
-				if (Int32.Parse(GeneratorONN95textBox.Text) >= Int32.Parse(GeneratorOFFN95textBox.Text))
+				if ((GeneratorONN95textBox.Text != "") && (GeneratorOFFN95textBox.Text != "") && (Int32.Parse(GeneratorONN95textBox.Text) >= Int32.Parse(GeneratorOFFN95textBox.Text)))
 				{
 					GeneratorONN95textBox.Text = g.GeneratorONValueN95.ToString();
 				}
@@ -408,12 +411,12 @@ namespace MaskFit.Forms.Setup
 				GlobalSettings g = st.GlobalSettings;
 				// This mirrors the ON check. An OFF value not above its ON value is reset to the
 				// last saved OFF value.
-				if (Int32.Parse(GeneratorOFFtextBox.Text) <= Int32.Parse(GeneratorONtextBox.Text))
+				if ((GeneratorOFFtextBox.Text != "") && (GeneratorONtextBox.Text != "") && (Int32.Parse(GeneratorOFFtextBox.Text) <= Int32.Parse(GeneratorONtextBox.Text)))
 				{
 					GeneratorOFFtextBox.Text = g.GeneratorOFFValue.ToString();
 				}
 //Add BEG
-				if (Int32.Parse(GeneratorOFFN95textBox.Text) <= Int32.Parse(GeneratorONN95textBox.Text))
+				if ((GeneratorOFFN95textBox.Text != "") && (GeneratorONN95textBox.Text != "") && (Int32.Parse(GeneratorOFFN95textBox.Text) <= Int32.Parse(GeneratorONN95textBox.Text)))
 				{
 					GeneratorOFFN95textBox.Text = g.GeneratorOFFValueN95.ToString();
 				}
