@@ -593,6 +593,8 @@ namespace MaskFit.Forms.Setup
 				Cursor.Current = Cursors.Default;
 				// A successful connect closes the setup with OK; only a failed connect keeps the
 				// form open.
+				_datetimetask.Stop();
+				_datetimetask = null;
 				this.DialogResult = DialogResult.OK;
 				this.Close();
 			}
@@ -951,8 +953,8 @@ namespace MaskFit.Forms.Setup
 			string caption;
 			caption = Properties.Resources.CAP_BrandName;
 
-			// The IP, mask and gateway are validated even when DHCP is selected, so they must hold
-			// valid addresses either way. The SSID only has to be non-empty.
+			// The IP, mask and gateway are validated only when DHCP is not selected. The SSID only
+			// has to be non-empty.
 			if (!validateWiFiInput())
 			{
 				string text;
@@ -1002,7 +1004,7 @@ namespace MaskFit.Forms.Setup
 				_ssidHasError = false;
 			}
 
-			if (String.IsNullOrEmpty(wifiIpAddressTextBox.Text) || !Utils.IsValidIpAddress(wifiIpAddressTextBox.Text))
+			if (!wifiUseDhcpRadioButton.Checked && (String.IsNullOrEmpty(wifiIpAddressTextBox.Text) || !Utils.IsValidIpAddress(wifiIpAddressTextBox.Text)))
 			{
 				if (errorFields.Length > 0)
 				{
@@ -1017,7 +1019,7 @@ namespace MaskFit.Forms.Setup
 				_wifiIpAddressHasError = false;
 			}
 
-			if (String.IsNullOrEmpty(wifiSubnetMaskTextBox.Text) || !Utils.IsValidIpAddress(wifiSubnetMaskTextBox.Text))
+			if (!wifiUseDhcpRadioButton.Checked && (String.IsNullOrEmpty(wifiSubnetMaskTextBox.Text) || !Utils.IsValidIpAddress(wifiSubnetMaskTextBox.Text)))
 			{
 				if (errorFields.Length > 0)
 				{
@@ -1032,7 +1034,7 @@ namespace MaskFit.Forms.Setup
 				_wifiSubnetMaskHasError = false;
 			}
 
-			if (String.IsNullOrEmpty(wifiDefaultGatewayTextBox.Text) || !Utils.IsValidIpAddress(wifiDefaultGatewayTextBox.Text))
+			if (!wifiUseDhcpRadioButton.Checked && (String.IsNullOrEmpty(wifiDefaultGatewayTextBox.Text) || !Utils.IsValidIpAddress(wifiDefaultGatewayTextBox.Text)))
 			{
 				if (errorFields.Length > 0)
 				{
