@@ -10,6 +10,7 @@ using MaskFit.CustomControls;
 using MaskFit.Forms;
 using MaskFit.Forms.Hidden;
 using MaskFit.Forms.Setup;
+using MaskFit.Models;
 using MaskFit.Models.Settings;
 using MaskFit.Tasks;
 using Xunit;
@@ -67,6 +68,16 @@ namespace MaskFit.Tests
         {
             KeepingSettings(saved => Settings.Instance.PrinterSetup = saved.PrinterSetup, () =>
             {
+                string language = AppStatus.Current.LocalId;
+                AppStatus.Current.LocalId = "1041";   // a metric device, with a small stored margin
+                Settings.Instance.PrinterSetup.TopMargin = 10;
+                try
+                {
+                    var metric = new Printer_Setup();
+                    metric.Show();
+                    Ui.Click(metric, "Exit_button_Click");
+                }
+                finally { AppStatus.Current.LocalId = language; }
                 var form = new Printer_Setup();
                 form.Show();
                 PointF near = PrintTestPage(form, 0.40m, 0.20m);

@@ -351,8 +351,7 @@ namespace MaskFit.Forms.Setup
 			this.topMarginUpDown = new CustomControls.MFDecimalUpDown(this.__topMarginUpDown);
 			if (AppStatus.Current.LocalId == "1041" || AppStatus.Current.LocalId == "2052")
 			{
-				// "###.#" gives no digits for zero, which Decimal.Parse cannot read, so zero is
-				// set directly.
+				// A zero margin is set directly.
 				if (ps.TopMargin == 0)
 				{
 					this.topMarginUpDown.Value = 0m;
@@ -361,7 +360,7 @@ namespace MaskFit.Forms.Setup
 				{
 					// Stored margins are hundredths of an inch. Example: 250 → 2.5 × 0.254 = 0.635
 					// → "0.6".
-					this.topMarginUpDown.Value = Decimal.Parse(((decimal)ps.TopMargin / 100m * 0.254m).ToString("###.#"));
+					this.topMarginUpDown.Value = Decimal.Parse(((decimal)ps.TopMargin / 100m * 0.254m).ToString("##0.#"));
 				}
 				this.topMarginUpDown.DecimalPlaces = 1;
 				this.topMarginUpDown.Increment = new decimal(1, 0, 0, false, 1);
@@ -384,7 +383,7 @@ namespace MaskFit.Forms.Setup
 				}
 				else
 				{
-					this.leftMarginUpDown.Value = Decimal.Parse(((decimal)ps.LeftMargin / 100m * 0.254m).ToString("###.#"));
+					this.leftMarginUpDown.Value = Decimal.Parse(((decimal)ps.LeftMargin / 100m * 0.254m).ToString("##0.#"));
 				}
 				this.leftMarginUpDown.DecimalPlaces = 1;
 				this.leftMarginUpDown.Increment = new decimal(1, 0, 0, false, 1);
