@@ -288,8 +288,8 @@ namespace MaskFit.Forms
 			// Keeps the soft input panel from being shown on this menu.
 			inputPanel1.Enabled = false;
 
-			// The clock task runs for as long as the menu is open and is stopped in
-			// backButton_Click before Close.
+			// The clock task runs for as long as the menu is open and is stopped before
+			// each Close.
 			this._datetimetask = new DateTimeTask();
 			this._datetimetask.DateTimeTick += new DateTimeTickEventHandler(this.datetimetask_DateTimeTick);
 			this._datetimetask.Start();
@@ -353,6 +353,8 @@ namespace MaskFit.Forms
             MaskFit.Forms.Setup.PCToolSetup window = new MaskFit.Forms.Setup.PCToolSetup();
 			window.ShowDialog();
 			if (window.DialogResult == DialogResult.OK) {
+				this._datetimetask.Stop();
+				this._datetimetask = null;
 				this.Close();
 			}
 		}
