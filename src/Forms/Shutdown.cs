@@ -21,6 +21,7 @@ namespace MaskFit.Forms
         private System.Windows.Forms.Button _yesButton;
         private System.Windows.Forms.Button _noButton;
         private System.Windows.Forms.Label messageLabel;
+        private bool powerOffConfirmed;
 		public Shutdown()
 		{
 			InitializeComponent();
@@ -42,6 +43,7 @@ namespace MaskFit.Forms
             this.messageLabel.Text = Resources.TEXT_WaitShutdown;
             this.yesButton.Visible = false;
             this.noButton.Visible = false;
+            this.powerOffConfirmed = true;
             PowerTask.Instance.ConfirmPowerOff();
         }
 
@@ -57,10 +59,14 @@ namespace MaskFit.Forms
         }
 
         /// <summary>
-        /// Losing focus is treated like No: the power-off is cancelled and the form closes.
+        /// Losing focus before confirming is treated like No: the power-off is cancelled and the form closes.
         /// </summary>
         private void Shutdown_Deactivate(object sender, System.EventArgs e)
         {
+            if (this.powerOffConfirmed)
+            {
+                return;
+            }
             CancelShutDown();
         }
 
