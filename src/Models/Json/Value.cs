@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace MaskFit.Models.Json
@@ -219,7 +220,7 @@ namespace MaskFit.Models.Json
 
         internal override void ToString(StringBuilder sb, int tabs)
         {
-            sb.Append(_value.ToString());
+            sb.Append(_value.ToString(CultureInfo.InvariantCulture));
         }
         public override double? AsDouble { get { return _value; } }
         public override Number NumberValue { get { return this; } }
@@ -285,7 +286,7 @@ namespace MaskFit.Models.Json
             // consumed so far.
             try
             {
-                var d = Double.Parse(str.ToString());
+                var d = Double.Parse(str.ToString(), CultureInfo.InvariantCulture);
                 return new Number(d);
             }
             catch (Exception e)
