@@ -94,6 +94,9 @@ namespace MaskFit.Models.Settings
 
             this.PCToolHost = pCToolHost;
             this.PCToolPort = (int)pCToolPort;
+            double? pCToolConnection = jObj[PCToolConnectionKey].AsDouble;
+            if (pCToolConnection != null)
+                this.PCToolConnection = (int)pCToolConnection;
 
             //Wi-Fi Connection
             bool? wiFiUsesDhcp = jObj[WiFiUsesDhcpKey].AsBool;
@@ -113,6 +116,8 @@ namespace MaskFit.Models.Settings
             string wifiDefaultGateway = jObj[WiFiDefaultGatewayKey].AsString;
             this.WiFiDefaultGateway = wifiDefaultGateway;
             bool? showWiFiPassword = jObj[ShowWiFiPasswordKey].AsBool;
+            if (showWiFiPassword == null)
+                throw new ArgumentException("Invalid", ShowWiFiPasswordKey);
             this.ShowWiFiPassword = (bool)showWiFiPassword;
             
             // Device network TCP/IP
@@ -156,6 +161,8 @@ namespace MaskFit.Models.Settings
             // Same range rule as the PC tool port.
             if (generatorPort == null || generatorPort < 0 || generatorPort > 65535)
                 throw new ArgumentException("Invalid", GeneratorPortKey);
+            if (generatorConnection == null)
+                throw new ArgumentException("Invalid", GeneratorConnectionKey);
 
             this.GeneratorIP = generatorIP;
             this.GeneratorPort = (int)generatorPort;
