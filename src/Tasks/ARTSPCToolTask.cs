@@ -1498,7 +1498,7 @@ namespace MaskFit.Tasks
                     e.Status = _StatusStr;
                     // = 測定終了。漏れ率算出。
                     e.ProgressLabel = "";
-                    e.ExNo = PCToolTask.Instance._DeviceStr;
+                    e.ExNo = _DeviceStr;
                     InvokeAsync(() => eb(this, e));
                 }
 
