@@ -138,6 +138,8 @@ namespace MaskFit.Tasks {
 		public void Reset() {
 			_sum = 0;
 			_count = 0;
+			_max = 0;
+			_min = Double.MaxValue;
 			_errors = "00000000";
 			LastSample = 0;
 			LastSamplePosition = 0;
