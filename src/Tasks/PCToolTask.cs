@@ -635,9 +635,11 @@ namespace MaskFit.Tasks
                         sretRec = line;
                         _comm.WriteLine(sretRec);
 
-                        int[] periods={int.Parse(line.Substring(1, 2))*100};
+                        int period = 0;
+                        var validPeriod = line.Length >= 3 && int.TryParse(line.Substring(1, 2), out period);
+                        int[] periods={period*100};
                         var val = Settings.Instance.GlobalSettings;
-                        if (val.BuzzerSound)
+                        if (val.BuzzerSound && validPeriod)
                         {
                             buzz(periods);
                         }
@@ -1460,8 +1462,17 @@ namespace MaskFit.Tasks
                 return;
             }
 
-            var dataBytes = System.Convert.FromBase64String(dataBase64);
-            var hashBytes = System.Convert.FromBase64String(hashBase64);
+            byte[] dataBytes, hashBytes;
+            try
+            {
+                dataBytes = System.Convert.FromBase64String(dataBase64);
+                hashBytes = System.Convert.FromBase64String(hashBase64);
+            }
+            catch (FormatException)
+            {
+                _comm.WriteLine(ParameterError);
+                return;
+            }
 
             var sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
             var calctedHashBytes = sha1.ComputeHash(dataBytes);
@@ -1587,6 +1598,10 @@ namespace MaskFit.Tasks
             {
                 return null;
             }
+            if (storages == null)
+            {
+                return null;
+            }
             foreach (StorageInfo storage in storages)
             {
                 var dbFiles = storage.GetMaskFitFiles(filename);
@@ -1628,6 +1643,10 @@ namespace MaskFit.Tasks
                 return false;
             }
 
+            if (storages == null || storages.Length == 0)
+            {
+                return false;
+            }
             var directory = storages[0].GetMaskFitDirectory();
             FileInfo file = new FileInfo(System.IO.Path.Combine(directory.FullName, filename));
 

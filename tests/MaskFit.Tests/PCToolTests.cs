@@ -148,7 +148,7 @@ namespace MaskFit.Tests
         {
             Use(PCToolSettings.Connection.Lan);   // a fresh serial medium opens COM2 of this class
             Use(PCToolSettings.Connection.Serial);
-            string output = Run(() => true, "--serial", "COM2-pc", "REMOTE1", "REMOTE0", "REMOTE1", "MACRO1,Normal,1,1,1,1", "@poll 60 ^AREPORT\\sF REPORT{m}", "REMOTE0");
+            string output = Run(() => true, "--serial", "COM2-pc", "REMOTE1", "BXY", "REMOTE0", "REMOTE1", "MACRO1,Normal,1,1,1,1", "@poll 60 ^AREPORT\\sF REPORT{m}", "REMOTE0");
             // While the macro runs (from its AMACRO to the last AREPORT P) only its replies reach the PC.
             string[] lines = output.Split('\n');
             int macro = Array.FindIndex(lines, line => line.StartsWith("AMACRO")), last = Array.FindLastIndex(lines, line => line.StartsWith("AREPORT P,"));
