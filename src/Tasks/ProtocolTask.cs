@@ -206,7 +206,7 @@ namespace MaskFit.Tasks
                 // In single-ambient mode an excluded step gets no mask sample stored. The ambient
                 // line is sampled again for the time left over, e.g. mask sample 40, purge 4,
                 // sample 5 gives 31 more seconds.
-                if (!_protocol.Uses2AmbientSamples && !isInitializing && _protocol.Step[_exerciseIndex].Exclude)
+                if (!_protocol.Uses2AmbientSamples && !isInitializing && !isFinishing && _protocol.Step[_exerciseIndex].Exclude)
                 {
                     int ambientSampleLeftOver = _protocol.Step[_exerciseIndex].MaskSample - _protocol.AmbientPurge - _protocol.AmbientSample;
                     if (ambientSampleLeftOver > 0)
@@ -234,7 +234,10 @@ namespace MaskFit.Tasks
                             e.AmbientConcentration = concent;
                             InvokeAsync(() =>
                             {
-                                this.ExerciseDidAbort(this, e);
+                                if (this.ExerciseDidAbort != null)
+                                {
+                                    this.ExerciseDidAbort(this, e);
+                                }
                             });
                             #endregion Concentration Too Low
                         }
@@ -249,7 +252,10 @@ namespace MaskFit.Tasks
                             e.AmbientConcentration = concent;
                             InvokeAsync(() =>
                             {
-                                this.ExerciseDidAbort(this, e);
+                                if (this.ExerciseDidAbort != null)
+                                {
+                                    this.ExerciseDidAbort(this, e);
+                                }
                             });
                             #endregion Concentration Too Low
                         }
@@ -263,7 +269,10 @@ namespace MaskFit.Tasks
                     e.AmbientConcentration = concent;
                     InvokeAsync(() =>
                     {
-                        this.ExerciseDidAbort(this, e);
+                        if (this.ExerciseDidAbort != null)
+                        {
+                            this.ExerciseDidAbort(this, e);
+                        }
                     });
                     #endregion Concentration Too Low
                 }
