@@ -69,7 +69,7 @@ namespace MaskFit.Forms.Activities
         private readonly Stopwatch _stopwatch = new Stopwatch();
 
         /// <summary>
-        /// FitFactor計算表示（On/OFF切替用　NO383暫定）
+        /// FitFactor計算表示（On/OFF切替用）
         /// </summary>
         private Boolean FFOnOff = true;
 
@@ -119,11 +119,9 @@ namespace MaskFit.Forms.Activities
         {
             InitializeComponent();
 
-            //No.218-----BEGIN
             Cursor.Show();
             // The wait cursor is shown during construction and hidden again at its end.
             Cursor.Current = Cursors.WaitCursor;
-            //No.218-----END
 
             // set language
             titleBarLabel.Text = (Resources.RealtimeDataDisplay);
@@ -155,17 +153,17 @@ namespace MaskFit.Forms.Activities
             exitButton.Text = (Resources.BTN_Exit);
             ambientPCGraphButton.Text = (Resources.BTN_RealTimeGraph1);
             ambientPCGraphButton.Enabled = true;
-            ambientPCGraphButton.Invalidate();              //No.373追加
+            ambientPCGraphButton.Invalidate();
 
             realtimePCGraphButton.Text = (Resources.BTN_RealTimeGraph2);
             realtimePCGraphButton.Enabled = true;
-            realtimePCGraphButton.Invalidate();             //No.373追加
+            realtimePCGraphButton.Invalidate();
 
             fitFactorGraphButton.Text = (Resources.BTN_RealTimeGraph3);
             // The disabled mode button marks the active mode. Each mode handler enables the other
             // two.
             fitFactorGraphButton.Enabled = false;
-            fitFactorGraphButton.Invalidate();              //No.373追加
+            fitFactorGraphButton.Invalidate();
 
             // Its only handler counts taps toward revealing the moving-average checkbox.
             MFHiddenButton tRealTimeButton = new MFHiddenButton(__buttonRT);
@@ -192,7 +190,7 @@ namespace MaskFit.Forms.Activities
             // set up graph display
             graph = new MFGraph(__graph);
 
-            //No.183: バッグ穴を塞ぐので、左ボタンを押すまで表示しない．
+            // バッグ穴を塞ぐので、左ボタンを押すまで表示しない．
             FormUtils.setDisplayStartTime();
 
             // init the tasks
@@ -243,16 +241,14 @@ namespace MaskFit.Forms.Activities
             // start realtime task
             _realtimeTask.Start();
 
-            //No.218-----BEGIN
             Cursor.Current = Cursors.Default;
             Cursor.Hide();
-            //No.218-----END
         }
 
         /// <summary>
         /// 起動時のカウントを開始する
         /// </summary>
-        //No.183: バッグ穴を塞ぐので、左ボタンを押すまで表示しない．
+        // バッグ穴を塞ぐので、左ボタンを押すまで表示しない．
         private void Realtime_Activated(object sender, EventArgs e)
         {
             FormUtils.setDisplayStartTime();
@@ -282,7 +278,7 @@ namespace MaskFit.Forms.Activities
 
         private void realtimeTask_ProgressTick(object sender, ProgressTickEventArgs e)
         {
-            // NO296 ここも止める
+            // ここも止める
 
             // Stop
             if (_restarting || !_isstart) return;
@@ -550,14 +546,10 @@ namespace MaskFit.Forms.Activities
                 // AF9追加
                 if (AF9Model.ModelSel)
                 {
-                    //No.218-----BEGIN
                     Cursor.Show();
                     Cursor.Current = Cursors.WaitCursor;
-                    //No.218-----END
-                    //No.218-----BEGIN
                     Cursor.Current = Cursors.Default;
                     Cursor.Hide();
-                    //No.218-----END
                     startButton.Enabled = true;
                     startButton.Invalidate();
 
@@ -599,7 +591,6 @@ namespace MaskFit.Forms.Activities
             _realtimeTask.Wait();
             SerialCommand.Instance.ValveToMask();
 
-            //No.218-----BEGIN
             if (AF9Model.ModelSel)
             {
                 Cursor.Show();
@@ -607,7 +598,6 @@ namespace MaskFit.Forms.Activities
                 Cursor.Current = Cursors.Default;
                 Cursor.Hide();
             }
-            //No.218-----END
 
             if (TaskStop)
             {
@@ -630,11 +620,11 @@ namespace MaskFit.Forms.Activities
             _currentTest = RealtimeTask.Test.FitFactor;
 
             fitFactorGraphButton.Enabled = false;
-            fitFactorGraphButton.Invalidate();              //No.373追加
+            fitFactorGraphButton.Invalidate();
             ambientPCGraphButton.Enabled = true;
-            ambientPCGraphButton.Invalidate();              //No.373追加
+            ambientPCGraphButton.Invalidate();
             realtimePCGraphButton.Enabled = true;
-            realtimePCGraphButton.Invalidate();             //No.373追加
+            realtimePCGraphButton.Invalidate();
 
             restart();
         }
@@ -646,11 +636,11 @@ namespace MaskFit.Forms.Activities
             _currentTest = RealtimeTask.Test.AmbientParticle;
 
             fitFactorGraphButton.Enabled = true;
-            fitFactorGraphButton.Invalidate();              //No.373追加
+            fitFactorGraphButton.Invalidate();
             ambientPCGraphButton.Enabled = false;
-            ambientPCGraphButton.Invalidate();              //No.373追加
+            ambientPCGraphButton.Invalidate();
             realtimePCGraphButton.Enabled = true;
-            realtimePCGraphButton.Invalidate();             //No.373追加
+            realtimePCGraphButton.Invalidate();
 
             restart();
         }
@@ -662,11 +652,11 @@ namespace MaskFit.Forms.Activities
             _currentTest = RealtimeTask.Test.RealtimeParticle;
 
             fitFactorGraphButton.Enabled = true;
-            fitFactorGraphButton.Invalidate();              //No.373追加
+            fitFactorGraphButton.Invalidate();
             ambientPCGraphButton.Enabled = true;
-            ambientPCGraphButton.Invalidate();              //No.373追加
+            ambientPCGraphButton.Invalidate();
             realtimePCGraphButton.Enabled = false;
-            realtimePCGraphButton.Invalidate();             //No.373追加
+            realtimePCGraphButton.Invalidate();
 
             restart();
         }
@@ -823,7 +813,7 @@ namespace MaskFit.Forms.Activities
 
         protected override void OnClosed(EventArgs e)
         {
-            //No.183: バッグ穴を塞ぐので、左ボタンを押すまで表示しない．
+            // バッグ穴を塞ぐので、左ボタンを押すまで表示しない．
             FormUtils.setDisplayStartTime();
         }
 

@@ -385,7 +385,7 @@ namespace MaskFit.Forms.Database
 			nextButton.Enabled = false;
 			nextButton.Invalidate();
 
-			// Bug 8224 Save the mask size in AppStatus
+			// Save the mask size in AppStatus
 			AppStatus.Current.MaskSize = this.maskSizeComboBox.Text;
 
 			// Setting DialogResult on a modal form closes it, so no Close call is needed here.

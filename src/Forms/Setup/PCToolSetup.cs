@@ -378,7 +378,6 @@ namespace MaskFit.Forms.Setup
 
 
 		// Update Datetime display on standard time
-		/* [SYS-18:BEGIN] */
 		private void datetimetask_DateTimeTick(object sender, DateTimeTickEventArgs e)
 		{
 			string dt;
@@ -387,7 +386,6 @@ namespace MaskFit.Forms.Setup
 			dt = e.DateTime;
 			DateTimelabel.Text = dt;
 		}
-		/* [SYS-18:END] */
 
 
 		private void setupPCToolTabPage()
@@ -444,7 +442,7 @@ namespace MaskFit.Forms.Setup
 					saveButton.Enabled = true;
 					saveButton.Invalidate();
 					break;
-				case PCToolSettings.Connection.Generator:		//PGR-126
+				case PCToolSettings.Connection.Generator:
 				default:
 					break;
 			}
@@ -506,7 +504,6 @@ namespace MaskFit.Forms.Setup
 			}
 		}
 
-		// [PGR-399:BEGIN]
 		private bool isHostAndPortValid()
 		{
 			PCToolSettings pcToolSettings = Settings.Instance.PCToolSettings;
@@ -531,7 +528,6 @@ namespace MaskFit.Forms.Setup
 				return false;
 			}
 		}
-		// [PGR-399:END]
 
 
 
@@ -771,7 +767,6 @@ namespace MaskFit.Forms.Setup
 			lanSaveButton.Enabled = false;
 			lanSaveButton.Invalidate();
 			
-			// [NIFTY-96:BEGIN]
 			if (!lanUseDhcpRadioButton.Checked)
 			{
 				if (!validateLanInput())
@@ -786,7 +781,6 @@ namespace MaskFit.Forms.Setup
 					return;
 				}
 			}
-			// [NIFTY-96:END]
 			
 			bool enableDHCP = lanUseDhcpRadioButton.Checked;
 			string ipAddress = lanIpAddressTextBox.Text;
@@ -851,7 +845,6 @@ namespace MaskFit.Forms.Setup
 			_isLanSettingsChanged = false;
 		}
 
-		// [NIFTY-96:BEGIN]
 		private bool validateLanInput()
 		{
 			_lanIpAddressHasError = String.IsNullOrEmpty(lanIpAddressTextBox.Text) || !Utils.IsValidIpAddress(lanIpAddressTextBox.Text);
@@ -895,7 +888,6 @@ namespace MaskFit.Forms.Setup
 				lanDefaultGatewayTextBox.BackColor = requiredFieldBackColor;
 			}
 		}
-		// [NIFTY-96:END]
 
 		private void wifiDhcpRadioButton_CheckedChanged(object sender, EventArgs e)
 		{
@@ -977,7 +969,6 @@ namespace MaskFit.Forms.Setup
 			s.PCToolSettings.ShowWiFiPassword = false;
 
 			FormUtils.Save(s, true);
-			// [NIFTY-26], [NIFTY-8]
 			Cursor.Current = Cursors.WaitCursor;
 			Cursor.Show();
 			PCToolTask.Instance.Disconnect();
@@ -1375,7 +1366,6 @@ namespace MaskFit.Forms.Setup
 		}
 
 
-		// [NIFTY-106:BEGIN]
 		private bool validateGeneratorInput()
 		{
 			_generatorIpAddressHasError = String.IsNullOrEmpty(generatorIpAddressTextBox.Text) || !Utils.IsValidIpAddress(generatorIpAddressTextBox.Text);
@@ -1405,7 +1395,6 @@ namespace MaskFit.Forms.Setup
 				generatorIpAddressTextBox.BackColor = requiredFieldBackColor;
 			}
 		}
-		// [NIFTY-106:END]
 
 
 		private void generatorIpAddressTextBox_KeyPress(object sender, KeyPressEventArgs e)
