@@ -31,7 +31,7 @@ namespace MaskFit.Common
         /// <summary>
         /// True when numBytes more would reach or pass Size, e.g. Length 1000 + 24 → true.
         /// </summary>
-        public bool CanAppendContiguously(int numBytes)
+        public bool CannotAppendContiguously(int numBytes)
         {
             return Length + numBytes >= Size;
         }

@@ -393,7 +393,7 @@ namespace MaskFit.Common
                         bytesRead = 1024;
                     lock (_buffers)
                     {
-                        if (currBuffer.CanAppendContiguously(bytesRead))
+                        if (currBuffer.CannotAppendContiguously(bytesRead))
                         {
                             // swap buffers, curent buffer is empty at this moment
                             // and received buffer contains data to read

@@ -41,7 +41,7 @@ namespace MaskFit.Common
             }
         }
 
-        public Boolean CanAppendContiguously(int numBytes)
+        public Boolean CannotAppendContiguously(int numBytes)
         {
             return Length + numBytes >= Size;
         }

@@ -572,11 +572,11 @@ namespace MaskFit.Common
 
                 // Skips the 4-byte count to reach the first row. The address arithmetic is done in
                 // a 64-bit long.
-                long dwBooksMarFormat = buffer.ToInt64() + 4;
+                long firstRowAddress = buffer.ToInt64() + 4;
                 for (int index = 0; index < num_entries; index++)
                 {
                     // Row n starts at buffer + 4 + n * 24.
-                    IntPtr rowPtr = new IntPtr((dwBooksMarFormat) + (index * i));
+                    IntPtr rowPtr = new IntPtr((firstRowAddress) + (index * i));
                     MIB_IPADDRROW mibIpRow = (MIB_IPADDRROW)Marshal.PtrToStructure(rowPtr, typeof(MIB_IPADDRROW));
                     // _address is stored in network byte order. NetworkToHostOrder moves the first
                     // octet into the high byte, which is what IPToString prints first.

@@ -82,7 +82,7 @@ namespace MaskFit.Common
                         // On true, the buffers swap: the other buffer is cleared and becomes
                         // current, and the old current one holds its leftover bytes to be
                         // prepended to the next line.
-                        if (currentBuffer.CanAppendContiguously(bytesRead))
+                        if (currentBuffer.CannotAppendContiguously(bytesRead))
                         {
                             nextCurrentBuffer.Clear();
                             _currBuffer = nextBuffer;

@@ -388,7 +388,7 @@ namespace MaskFit.Common
     					// After a swap the new current buffer is cleared before reading, so bytes
     					// that were pending in the old one are not carried over. Dispatch below
     					// only sees the current buffer.
-    					if (buffer.CanAppendContiguously(bytesRead))
+    					if (buffer.CannotAppendContiguously(bytesRead))
     					{
     						// Swap buffers
     						_currBuffer = otherBuffer;

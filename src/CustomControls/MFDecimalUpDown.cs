@@ -15,7 +15,7 @@ namespace MaskFit.CustomControls
   /// </summary>
   public class MFDecimalUpDown : Control
   {
-    private ValueChangedEvent cs; 
+    private ValueChangedEvent _valueChanged; 
 
     public    event ValueChangedEvent ValueChanged
     {
@@ -24,12 +24,12 @@ namespace MaskFit.CustomControls
       [MethodImpl(MethodImplOptions.Synchronized)]
       add
       {
-        cs += value;
+        _valueChanged += value;
       }
       [MethodImpl(MethodImplOptions.Synchronized)]
       remove
       {
-        cs -= value;
+        _valueChanged -= value;
       }
     }
 
@@ -350,10 +350,10 @@ namespace MaskFit.CustomControls
 
     private void notifyValueChange()
     {
-      if (cs != null)
+      if (_valueChanged != null)
       {
         EventArgs ea = new EventArgs();
-        cs(this, ea);
+        _valueChanged(this, ea);
       }
     }
 
@@ -379,9 +379,9 @@ namespace MaskFit.CustomControls
     void updateValue()
     {
       updateDisplayValue();
-      if (cs != null)
+      if (_valueChanged != null)
       {
-        cs(this, new EventArgs());
+        _valueChanged(this, new EventArgs());
       }
     }
 

@@ -94,9 +94,9 @@ namespace MaskFit.CustomControls
 
     		// Uses the same heights as the plot's grid, so these margin ticks line up with its
     		// grid lines.
-    		for (int owdi=1; owdi <= 6; owdi++)
+    		for (int i=1; i <= 6; i++)
     		{
-    			int yy = plot.Location.Y + plot.Height - (40 * owdi);
+    			int yy = plot.Location.Y + plot.Height - (40 * i);
     			g.DrawLine(pen, leftScaleStartX, yy, leftScaleEndX, yy);
 			g.DrawLine(pen, rightScaleStartX, yy, rightScaleEndX, yy);
 

@@ -278,8 +278,8 @@ namespace MaskFit.CustomControls
       // Takes the current page off and clears its tab before the new one is shown.
       if (_selectedIndex >= 0)
       {
-        MFTabPage curIndex = _tabPages[_selectedIndex];
-        Controls.Remove(curIndex);
+        MFTabPage currentPage = _tabPages[_selectedIndex];
+        Controls.Remove(currentPage);
         if (_selectedIndex < tabList.Count)
         {
           MFTab tab = tabList[_selectedIndex];

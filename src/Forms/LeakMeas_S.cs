@@ -58,7 +58,7 @@ namespace MaskFit.Forms {
 		}
 		
 		//Load
-		private void ReakMeas_S_Load(object sender, EventArgs e)
+		private void LeakMeas_S_Load(object sender, EventArgs e)
 		{
 			label2.Text 		= MaskFit.Properties.Resources.FitFactor;		   
 			warningsLabel.Text 	= "";
@@ -1293,7 +1293,7 @@ namespace MaskFit.Forms {
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
 			this.Name = "LeakMeas_S";
 			this.Text = "ReakMeas_S";
-			this.Load += new System.EventHandler(this.ReakMeas_S_Load);
+			this.Load += new System.EventHandler(this.LeakMeas_S_Load);
 			this.ResumeLayout(false);
 		}
 	}

@@ -234,12 +234,12 @@ public class NewMainWindow : Form
 				// computed date is kept.
 				if (info.CalibrationDueDate != "")
 				{
-					string CalibrationDueDateTxt;
-					CalibrationDueDateTxt = Utils.DateFormat(info.CalibrationDueDate);
+					string dueDateFormat;
+					dueDateFormat = Utils.DateFormat(info.CalibrationDueDate);
 
 					try
 					{
-						DateTime dt = DateTime.ParseExact(info.CalibrationDueDate.Substring(0, info.CalibrationDueDate.IndexOf(" ")), CalibrationDueDateTxt, System.Globalization.DateTimeFormatInfo.InvariantInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault);
+						DateTime dt = DateTime.ParseExact(info.CalibrationDueDate.Substring(0, info.CalibrationDueDate.IndexOf(" ")), dueDateFormat, System.Globalization.DateTimeFormatInfo.InvariantInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault);
 						NextCalibrationDate = dt.ToShortDateString();
 					}
 					catch

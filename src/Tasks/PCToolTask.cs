@@ -1732,9 +1732,9 @@ namespace MaskFit.Tasks
             {
                 using (var outputStream = new MemoryStream())
                 {
-                    using (var gzipStream = new System.IO.Compression.DeflateStream(outputStream, System.IO.Compression.CompressionMode.Compress))
+                    using (var deflateStream = new System.IO.Compression.DeflateStream(outputStream, System.IO.Compression.CompressionMode.Compress))
                     {
-                        gzipStream.Write(bytes, 0, bytes.Length);
+                        deflateStream.Write(bytes, 0, bytes.Length);
                     }
 
                     compressedBytes = outputStream.ToArray();
@@ -1757,11 +1757,11 @@ namespace MaskFit.Tasks
                 {
                     using (var inputStream = new MemoryStream(compressedBytes))
                     {
-                        using (var gzipStream = new System.IO.Compression.DeflateStream(inputStream, System.IO.Compression.CompressionMode.Decompress))
+                        using (var deflateStream = new System.IO.Compression.DeflateStream(inputStream, System.IO.Compression.CompressionMode.Decompress))
                         {
                             var bufferBytes = new byte[1024 / 2];
                             int readLength;
-                            while ((readLength = gzipStream.Read(bufferBytes, 0, bufferBytes.Length)) > 0)
+                            while ((readLength = deflateStream.Read(bufferBytes, 0, bufferBytes.Length)) > 0)
                             {
                                 outputStream.Write(bufferBytes, 0, readLength);
                             }

@@ -85,7 +85,7 @@ namespace MaskFit.Forms.Activities
         /// <summary>
         /// Last progress phase reported by the protocol task.
         /// </summary>
-        private int protocilTask;
+        private int _lastProgressPhase;
         private Result TestResult;
         private int currentExerciseFrameIndex;
         private Image[] currentExerciseFrames;
@@ -1473,7 +1473,7 @@ namespace MaskFit.Forms.Activities
 			this.progressLabel.Text = string.Format("{0} ({1}/{2})", label, e.Value, e.Maximum);
             // The last phase is kept for LeakOn_checkBox_CheckStateChanged, which uses it to
             // choose between CalcFitFactor and RecalcFitFactor.
-            protocilTask = e.Phase;
+            _lastProgressPhase = e.Phase;
 
 			// Phase 2 reports the ambient concentration and phase 4 the mask concentration. Other
 			// phases leave both cells unchanged.
@@ -1706,7 +1706,7 @@ namespace MaskFit.Forms.Activities
                         {
                             // Phases 1, 2 and 6 use CalcFitFactor; every other phase uses
                             // RecalcFitFactor.
-                            if (protocilTask == 1 || protocilTask == 2 || protocilTask == 6 || protocilTask == 6)
+                            if (_lastProgressPhase == 1 || _lastProgressPhase == 2 || _lastProgressPhase == 6 || _lastProgressPhase == 6)
                             {
                                 ff = this._protocolTask.CalcFitFactor(i);
                             }
@@ -1864,8 +1864,8 @@ namespace MaskFit.Forms.Activities
             // the year, 5 the month, 8 the day, 11 the hour, 14 the minute and 17 the second. They
             // are joined into a 14-digit yyyyMMddHHmmss stamp, so any other TestDate layout breaks
             // the slicing.
-            String Bum = TestResult.TestDate.Substring(0, 4) + TestResult.TestDate.Substring(5, 2) + TestResult.TestDate.Substring(8, 2) + TestResult.TestDate.Substring(11, 2) + TestResult.TestDate.Substring(14, 2) + TestResult.TestDate.Substring(17, 2);
-            string path = System.IO.Path.Combine(usbPath, TestResult.Name + " " + Bum + ".csv");
+            String timestamp = TestResult.TestDate.Substring(0, 4) + TestResult.TestDate.Substring(5, 2) + TestResult.TestDate.Substring(8, 2) + TestResult.TestDate.Substring(11, 2) + TestResult.TestDate.Substring(14, 2) + TestResult.TestDate.Substring(17, 2);
+            string path = System.IO.Path.Combine(usbPath, TestResult.Name + " " + timestamp + ".csv");
 
             System.IO.StreamWriter sw;
 

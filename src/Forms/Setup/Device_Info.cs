@@ -205,7 +205,7 @@ namespace MaskFit.Forms.Setup
 
 
             // Calibration due
-            string calibratio_due_date;
+            string dueDateFormat;
 
             // calibrationDateValueLabel keeps its designer text unless the else branch above
             // cleared it. So the due date is only derived when the device returned an 8-character
@@ -228,11 +228,11 @@ namespace MaskFit.Forms.Setup
                     if (deviceinfo.CalibrationDueDate != "")
                     {
                         //日付型を取得
-                        calibratio_due_date = Utils.DateFormat(deviceinfo.CalibrationDueDate);
+                        dueDateFormat = Utils.DateFormat(deviceinfo.CalibrationDueDate);
 
-                        this.calibrationDueValueLabel.Label_Value = DateTime.ParseExact(deviceinfo.CalibrationDueDate.Substring(0, deviceinfo.CalibrationDueDate.IndexOf(" ")), calibratio_due_date, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.NoCurrentDateDefault).Date.ToString(DateAndTime.ToActualDateFormat(Settings.Instance.DateAndTime.DateFormat));
+                        this.calibrationDueValueLabel.Label_Value = DateTime.ParseExact(deviceinfo.CalibrationDueDate.Substring(0, deviceinfo.CalibrationDueDate.IndexOf(" ")), dueDateFormat, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.NoCurrentDateDefault).Date.ToString(DateAndTime.ToActualDateFormat(Settings.Instance.DateAndTime.DateFormat));
 
-                        setDate = DateTime.ParseExact(deviceinfo.CalibrationDueDate.Substring(0, deviceinfo.CalibrationDueDate.IndexOf(" ")), calibratio_due_date, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.NoCurrentDateDefault);
+                        setDate = DateTime.ParseExact(deviceinfo.CalibrationDueDate.Substring(0, deviceinfo.CalibrationDueDate.IndexOf(" ")), dueDateFormat, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.NoCurrentDateDefault);
                     }
                 }
                 catch

@@ -511,9 +511,9 @@ namespace MaskFit.Models.Database
 									// copy is reloaded header-only and its ExternalWriteDate is
 									// compared with the one this instance recorded at its last
 									// load or write.
-									int ExternalWrriteDate = -1;
+									int usbCopyCheck = -1;
 									//写入前先读取最新的数据库，若相同继续写入；若不同弹出提示继续写入；跳出循环
-									while (ExternalWrriteDate == -1)
+									while (usbCopyCheck == -1)
 									{
 										// Loops until a reload finds this name with an unchanged
 										// ExternalWriteDate. Each pass that finds no match, or a
@@ -529,32 +529,32 @@ namespace MaskFit.Models.Database
 											{
 												if (UsbDB.ExternalWriteDate == ExternalWriteDate)
 												{
-													ExternalWrriteDate = 0;
+													usbCopyCheck = 0;
 													break;
 												}
 												else
 												{
-													ExternalWrriteDate = 1;
+													usbCopyCheck = 1;
 													break;
 												}
 											}
 										}
-										string sss = Properties.Resources.CAP_BrandName;
+										string caption = Properties.Resources.CAP_BrandName;
 										string waring = "";
-										switch (ExternalWrriteDate)
+										switch (usbCopyCheck)
 										{
 											case -1:
 												waring = string.Format(MaskFit.Properties.Resources.MSG_DataBaseNotFound, DatabaseName);
 												waring += string.Format(MaskFit.Properties.Resources.MSG_USBStorageChange, DatabaseName);
-												MessageBox.Show(waring, sss);
+												MessageBox.Show(waring, caption);
 												System.Threading.Thread.Sleep(1000);
 												break;
 											case 1:
 												waring = string.Format(MaskFit.Properties.Resources.MSG_DataBaseNotFound, DatabaseName);
 												waring += string.Format(MaskFit.Properties.Resources.MSG_USBStorageChange, DatabaseName);
-												MessageBox.Show(waring, sss);
+												MessageBox.Show(waring, caption);
 												System.Threading.Thread.Sleep(1000);
-												ExternalWrriteDate = -1;
+												usbCopyCheck = -1;
 												break;
 											default:
 												break;

@@ -161,29 +161,29 @@ namespace MaskFit.Models.Settings
         {
             get
             {
-                Json.Object sot = new Json.Object();
-                sot.Set( "#Type", this.GetType().FullName );
-                sot.Set( this.HighConcWarningLevelKey, this.HighConcWarningLevel );
-                sot.Set( this.SaveFitTestsToDatabaseKey, this.SaveFitTestsToDatabase );
-                sot.Set( this.AutomaticallyPrintReportForSavedFitTestsKey, this.AutomaticallyPrintReportForSavedFitTests );
-                sot.Set( this.TerminateFitTestEarlyKey, this.TerminateFitTestEarly );
-                sot.Set( this.BuzzerSoundKey, this.BuzzerSound );
-                sot.Set( this.WiFiOnOffKey, this.WiFiOnOff );
-                sot.Set( this.AdminPasswordKey, this.AdminPassword );
-                sot.Set( this.FitFactorONKey, this.FitFactorON );
-                sot.Set( this.OverallFitFactorONKey, this.OverallFitFactorON );
-                sot.Set( this.CalibrationReminderONKey, this.CalibrationReminderON );
-                sot.Set( this.ExcerciseCycleKey, this.ExcerciseCycle );
-                sot.Set( this.PassLebelKey, this.PassLebel );
-                sot.Set( BaudRateKey, BaudRate );
-                sot.Set( ProtocolNoKey, ProtocolNo );
-                sot.Set( HandshakeKey, Handshake );
-                sot.Set( GeneratorONKey, GeneratorON );
-                sot.Set( GeneratorONValueKey, GeneratorONValue );
-                sot.Set( GeneratorOFFValueKey, GeneratorOFFValue );
-                sot.Set( GeneratorONValueN95Key, GeneratorONValueN95 );
-                sot.Set( GeneratorOFFValueN95Key, GeneratorOFFValueN95 );
-                return sot;
+                Json.Object jObj = new Json.Object();
+                jObj.Set( "#Type", this.GetType().FullName );
+                jObj.Set( this.HighConcWarningLevelKey, this.HighConcWarningLevel );
+                jObj.Set( this.SaveFitTestsToDatabaseKey, this.SaveFitTestsToDatabase );
+                jObj.Set( this.AutomaticallyPrintReportForSavedFitTestsKey, this.AutomaticallyPrintReportForSavedFitTests );
+                jObj.Set( this.TerminateFitTestEarlyKey, this.TerminateFitTestEarly );
+                jObj.Set( this.BuzzerSoundKey, this.BuzzerSound );
+                jObj.Set( this.WiFiOnOffKey, this.WiFiOnOff );
+                jObj.Set( this.AdminPasswordKey, this.AdminPassword );
+                jObj.Set( this.FitFactorONKey, this.FitFactorON );
+                jObj.Set( this.OverallFitFactorONKey, this.OverallFitFactorON );
+                jObj.Set( this.CalibrationReminderONKey, this.CalibrationReminderON );
+                jObj.Set( this.ExcerciseCycleKey, this.ExcerciseCycle );
+                jObj.Set( this.PassLebelKey, this.PassLebel );
+                jObj.Set( BaudRateKey, BaudRate );
+                jObj.Set( ProtocolNoKey, ProtocolNo );
+                jObj.Set( HandshakeKey, Handshake );
+                jObj.Set( GeneratorONKey, GeneratorON );
+                jObj.Set( GeneratorONValueKey, GeneratorONValue );
+                jObj.Set( GeneratorOFFValueKey, GeneratorOFFValue );
+                jObj.Set( GeneratorONValueN95Key, GeneratorONValueN95 );
+                jObj.Set( GeneratorOFFValueN95Key, GeneratorOFFValueN95 );
+                return jObj;
             }
         }
         /// <summary>
