@@ -178,12 +178,12 @@ namespace MaskFit.Tasks
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
                 // Add and remove are synchronized because subscribers can attach from other
-                // threads while the task thread reads eb.
-                eb += value;
+                // threads while the task thread reads _didReceiveStatusEvent.
+                _didReceiveStatusEvent += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                eb -= value;
+                _didReceiveStatusEvent -= value;
             }
         }
         
@@ -191,7 +191,7 @@ namespace MaskFit.Tasks
         /// The handlers are invoked on the UI side through InvokeAsync, never directly from the
         /// reading thread.
         /// </summary>
-        private ARTSDidReceiveStatusEventHandler eb;
+        private ARTSDidReceiveStatusEventHandler _didReceiveStatusEvent;
 
         /// <summary>
         /// リモート開始イベントのハンドラ
@@ -200,15 +200,15 @@ namespace MaskFit.Tasks
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                ec += value;
+                _didStartRemoteEvent += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                ec -= value;
+                _didStartRemoteEvent -= value;
             }
         }
 
-        private ARTSDidStartRemoteEventHandler ec;
+        private ARTSDidStartRemoteEventHandler _didStartRemoteEvent;
 
         /// <summary>
         /// リモート終了イベントのハンドラ
@@ -217,15 +217,15 @@ namespace MaskFit.Tasks
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                ed += value;
+                _didFinishRemoteEvent += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                ed -= value;
+                _didFinishRemoteEvent -= value;
             }
         }
 
-        private ARTSDidFinishRemoteEventHandler ed;
+        private ARTSDidFinishRemoteEventHandler _didFinishRemoteEvent;
 
         /// <summary>
         /// 切断イベントのハンドラ
@@ -234,15 +234,15 @@ namespace MaskFit.Tasks
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                ee += value;
+                _didDisconnectEvent += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                ee -= value;
+                _didDisconnectEvent -= value;
             }
         }
 
-        private ARTSDidDisconnectEventHandler ee;
+        private ARTSDidDisconnectEventHandler _didDisconnectEvent;
         #endregion
 
         #region 通信の接続・切断
@@ -418,12 +418,12 @@ namespace MaskFit.Tasks
                             _macroTask.Stop();
                         }
 
-                        if (ee != null)
+                        if (_didDisconnectEvent != null)
                         {
                             willFinishRemoteHandler = () =>
                             {
                                 ARTSDidDisconnectEventArgs e = new ARTSDidDisconnectEventArgs();
-                                ee(this, e);
+                                _didDisconnectEvent(this, e);
                             };
                             InvokeAsync(willFinishRemoteHandler);
                         }
@@ -503,12 +503,12 @@ namespace MaskFit.Tasks
                         if (_keepingSerialCommand)
                         {
                             releaseSerialCommand();
-                            if (ed != null)
+                            if (_didFinishRemoteEvent != null)
                             {
                                 willFinishRemoteHandler = () =>
                                 {
                                     ARTSDidFinishRemoteEventArgs e = new ARTSDidFinishRemoteEventArgs();
-                                    ed(this, e);
+                                    _didFinishRemoteEvent(this, e);
                                 };
                                 InvokeAsync(willFinishRemoteHandler);
                             }
@@ -548,13 +548,13 @@ namespace MaskFit.Tasks
                             {
                                 _comm.WriteLine(RemoteOKResponse);
                             }
-                            if (ec != null)
+                            if (_didStartRemoteEvent != null)
                             {
                                 willStartRemoteHandler = () =>
                                 {
                                     ARTSDidStartRemoteEventArgs e = new ARTSDidStartRemoteEventArgs();
                                     e.Medium = _comm.Medium;
-                                    ec(this, e);
+                                    _didStartRemoteEvent(this, e);
 
                                     // 画面が「パソコンと他の装置を連携しています」なのに、PC-Toolの「リモート制御中」という表示がある
                                     // ソースコードを見てもステータスが書き換わるタイミングが無い
@@ -568,7 +568,7 @@ namespace MaskFit.Tasks
                                         ex.Status = Resources.TEXT_ConnectedToPCTool;
                                         ex.ExNo = "";
                                         ex.ProgressLabel = "";
-                                        eb(this, ex);
+                                        _didReceiveStatusEvent(this, ex);
                                     }
                                 };
                                 InvokeAsync(willStartRemoteHandler);
@@ -602,7 +602,7 @@ namespace MaskFit.Tasks
 
                             _comm.WriteLine(StatusOKResponse);
 
-                            if (eb != null)
+                            if (_didReceiveStatusEvent != null)
                             {
                                 ARTSDidReceiveStatusEventArgs e = new ARTSDidReceiveStatusEventArgs();
                                 e.Device = parameters[0];
@@ -620,7 +620,7 @@ namespace MaskFit.Tasks
                                 }
                                 e.ExNo = parameters[2];
                                 e.ProgressLabel = statusInfo.ProgressLabel;
-                                InvokeAsync(() => eb(this, e));
+                                InvokeAsync(() => _didReceiveStatusEvent(this, e));
                             }
                             _deviceName = parameters[0];
                         }
@@ -1136,7 +1136,7 @@ namespace MaskFit.Tasks
         /// <param name="e"></param>
         public void macroTask_DidUpdateStatus(object sender, DidUpdateStatusEventArgs e)
         {
-            if (eb != null)
+            if (_didReceiveStatusEvent != null)
             {
                 // Updates that arrive after MacroDidFinish has cleared the flag are dropped.
                 if (_isMacroRunning)
@@ -1159,7 +1159,7 @@ namespace MaskFit.Tasks
                         }
 
                         // ステータス表示処理。
-                        eb(this, eb_ex);
+                        _didReceiveStatusEvent(this, eb_ex);
                     };
                     // 各種イベント送出前に UI スレッドで Action を束ねて Invoke する
                     InvokeAsync(will_send_statusHandler);
@@ -1481,7 +1481,7 @@ namespace MaskFit.Tasks
                 // Without one, the first recorded status is shown instead.
                 if (s1.Length == 2)
                 {
-                    if (eb != null)
+                    if (_didReceiveStatusEvent != null)
                     {
                         ARTSDidReceiveStatusEventArgs e = new ARTSDidReceiveStatusEventArgs();
 
@@ -1489,17 +1489,17 @@ namespace MaskFit.Tasks
                         // = 測定終了。漏れ率算出。
                         e.ProgressLabel = "";
                         e.ExNo = s1[1];
-                        InvokeAsync(() => eb(this, e));
+                        InvokeAsync(() => _didReceiveStatusEvent(this, e));
                     }
                 }
-                else if (eb != null)
+                else if (_didReceiveStatusEvent != null)
                 {
                     ARTSDidReceiveStatusEventArgs e = new ARTSDidReceiveStatusEventArgs();
                     e.Status = _StatusStr;
                     // = 測定終了。漏れ率算出。
                     e.ProgressLabel = "";
                     e.ExNo = _DeviceStr;
-                    InvokeAsync(() => eb(this, e));
+                    InvokeAsync(() => _didReceiveStatusEvent(this, e));
                 }
 
 
