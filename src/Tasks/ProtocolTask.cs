@@ -19,9 +19,9 @@ namespace MaskFit.Tasks
         /// Per-exercise ambient level taken before the exercise; B holds the level taken after it.
         /// All three arrays are indexed by exercise, so ValidExerciseCount must not exceed 12.
         /// </summary>
-        private double[] _ambientConcentrationA = new double[12];
-        private double[] _ambientConcentrationB = new double[12];
-        private double[] _maskConcentration = new double[12];
+        private double[] _ambientConcentrationA = new double[Protocol.MaxExerciseCount];
+        private double[] _ambientConcentrationB = new double[Protocol.MaxExerciseCount];
+        private double[] _maskConcentration = new double[Protocol.MaxExerciseCount];
 
         #region Events
         public event ProtocolWillStartEventHandler ProtocolWillStart;

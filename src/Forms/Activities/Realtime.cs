@@ -331,10 +331,9 @@ namespace MaskFit.Forms.Activities
 
                                 if (e.FitFactor >= FitFactor.Infinity)
                                 {
-                                    // 9223372036854775807.0 is long.MaxValue as a double. A fit
-                                    // factor of exactly that value is plotted at the fixed height
-                                    // 999999.
-                                    if (e.FitFactor == 9223372036854775807.0000000)     //AF9追加
+                                    // A fit factor of exactly long.MaxValue is plotted at the fixed
+                                    // height 999999.
+                                    if (e.FitFactor == long.MaxValue)     //AF9追加
                                     {
                                         graph.AddValue(999999);
                                     }
@@ -399,7 +398,7 @@ namespace MaskFit.Forms.Activities
                                     // Same plotting rule as in phase 3: long.MaxValue or a zero
                                     // excess plots 999999, and any other value from Infinity
                                     // upward plots only its excess.
-                                    if (e.FitFactor == 9223372036854775807.0000000)     //AF9追加
+                                    if (e.FitFactor == long.MaxValue)     //AF9追加
                                     {
                                         graph.AddValue(999999);
                                     }

@@ -389,7 +389,7 @@ namespace MaskFit.Forms.Activities
             TestResult.Leak = new double[11];
             TestResult.PFactor = new double[11];
             // 2 columns × 6 exercise rows.
-            labelCells = new MFLabelCell[12];
+            labelCells = new MFLabelCell[Protocol.MaxExerciseCount];
             this.InitializeComponent();
 
             Cursor.Show();
@@ -1587,7 +1587,7 @@ namespace MaskFit.Forms.Activities
 			this.setupFitFactorValues(AppStatus.Current.SelectedProtocol);
 			
 			// Also clears the running-exercise highlight left from the previous test.
-			for(var i = 0; i < 12; i++)
+			for(var i = 0; i < Protocol.MaxExerciseCount; i++)
 			{
 				this.labelCells[i].GetLabel(0).BackColor = Globals.BelvoliaBlue;
 				this.labelCells[i].GetLabel(1).BackColor = Globals.BelvoliaBlue;

@@ -31,7 +31,7 @@ namespace MaskFit.Forms.Database
         private DataColumn dataColumn3;
         private DataColumn dataColumn4;
         private TextBox protocolTextBox;
-        private MFLabelCell[] labelCells = new MFLabelCell[12];
+        private MFLabelCell[] labelCells = new MFLabelCell[Protocol.MaxExerciseCount];
         private CheckBox use2SamplesCheckBox;
         private CheckBox stopImmediatelyCheckBox;
         private Label DateTimelabel;
@@ -537,7 +537,7 @@ namespace MaskFit.Forms.Database
                 ambientPurgeTimeCell.GetLabel(1).Text = "-";
                 ambientSampleTimeCell.GetLabel(1).Text = "-";
                 maskPurgeTimeCell.GetLabel(1).Text = "-";
-                for (int i = 0; i < 12; i ++) {
+                for (int i = 0; i < Protocol.MaxExerciseCount; i ++) {
                     MFLabelCell listItem = labelCells[i];
                     listItem.GetLabel(0).Text = "-";
                     listItem.GetLabel(1).Text = "-";

@@ -163,7 +163,7 @@ namespace MaskFit.Forms.Database
             {
                 // A new exercise goes into the first empty slot among the 12 steps, not into the
                 // index passed in. If none is empty, the passed index is kept.
-                for (int i = 0; i < 12; i++)
+                for (int i = 0; i < Protocol.MaxExerciseCount; i++)
                 {
                     if (string.IsNullOrEmpty(protocol.Step[i].Exercise))
                     {

@@ -360,7 +360,7 @@ namespace MaskFit.Forms.Setup
 				{
 					// Stored margins are hundredths of an inch. Example: 250 → 2.5 × 0.254 = 0.635
 					// → "0.6".
-					this.topMarginUpDown.Value = Decimal.Parse(((decimal)ps.TopMargin / 100m * 0.254m).ToString("##0.#"));
+					this.topMarginUpDown.Value = Decimal.Parse(((decimal)ps.TopMargin / 100m * mmChg).ToString("##0.#"));
 				}
 				this.topMarginUpDown.DecimalPlaces = 1;
 				this.topMarginUpDown.Increment = new decimal(1, 0, 0, false, 1);
@@ -383,7 +383,7 @@ namespace MaskFit.Forms.Setup
 				}
 				else
 				{
-					this.leftMarginUpDown.Value = Decimal.Parse(((decimal)ps.LeftMargin / 100m * 0.254m).ToString("##0.#"));
+					this.leftMarginUpDown.Value = Decimal.Parse(((decimal)ps.LeftMargin / 100m * mmChg).ToString("##0.#"));
 				}
 				this.leftMarginUpDown.DecimalPlaces = 1;
 				this.leftMarginUpDown.Increment = new decimal(1, 0, 0, false, 1);
@@ -447,8 +447,8 @@ namespace MaskFit.Forms.Setup
 			{
 				// Rounds to whole hundredths of an inch. Example: 0.6 × 100 × 3.937 = 236.22 →
 				// 236, so a loaded 250 saved unedited becomes 236.
-				settings.PrinterSetup.TopMargin = (int)Math.Round(this.topMarginUpDown.Value * 100m * 3.9370m);
-				settings.PrinterSetup.LeftMargin = (int)Math.Round(this.leftMarginUpDown.Value * 100m * 3.9370m);
+				settings.PrinterSetup.TopMargin = (int)Math.Round(this.topMarginUpDown.Value * 100m * inchChg);
+				settings.PrinterSetup.LeftMargin = (int)Math.Round(this.leftMarginUpDown.Value * 100m * inchChg);
 			}
 			else
 			{

@@ -656,12 +656,12 @@ namespace MaskFit.Models.Database
         /// </summary>
         public int ValidExerciseCount{
             get{
-                for(int i = 0; i < 12; i++){
+                for(int i = 0; i < Protocol.MaxExerciseCount; i++){
                     if(string.IsNullOrEmpty(Step[i].Exercise)){
                         return i;
                     }
                 }
-                return 12;
+                return Protocol.MaxExerciseCount;
             }
         }
 
@@ -707,7 +707,7 @@ namespace MaskFit.Models.Database
                 jObj.Set(AmbientSampleKey, (double)AmbientSample);
                 jObj.Set(MaskPurgeKey, (double)MaskPurge);
 
-                for (int i = 1; i <= 12; i++) {
+                for (int i = 1; i <= Protocol.MaxExerciseCount; i++) {
                     jObj.Set(ExerciseNKey + i.ToString(), Step[i - 1].Exercise);
                     jObj.Set(MaskSampleNKey + i.ToString(), (double)Step[i - 1].MaskSample);
                     jObj.Set(ExcludeNKey + i.ToString(), Step[i - 1].Exclude);
@@ -800,7 +800,7 @@ namespace MaskFit.Models.Database
 
             // Keys use the 1-based step number while the array uses i - 1. For example, i = 3
             // reads "MaskSample3" into Step[2].
-            for (int i = 1; i <= 12; i++) {
+            for (int i = 1; i <= Protocol.MaxExerciseCount; i++) {
                 string exercise = Utils.Cap(jObj[ExerciseNKey + i.ToString()].AsString, Exercise_MaxLen);
                 int maskSampleTime = Utils.Cap(jObj[MaskSampleNKey + i.ToString()].AsDouble, MaskSample_Min, MaskSample_Max);
                 // Missing booleans become false, and missing doubles become 0, for every step.
@@ -959,7 +959,7 @@ namespace MaskFit.Models.Database
         	this.AmbientSample = pr.AmbientSample;
         	this.MaskPurge = pr.MaskPurge;
         	
-        	for(int i = 1; i <= 12; i++) {
+        	for(int i = 1; i <= Protocol.MaxExerciseCount; i++) {
         		this.Step[i-1].Exercise = pr.Step[i-1].Exercise;
         		this.Step[i-1].MaskSample = pr.Step[i-1].MaskSample;
         		this.Step[i-1].Exclude = pr.Step[i-1].Exclude;
@@ -1038,7 +1038,7 @@ namespace MaskFit.Models.Database
         /// </summary>
         public bool Uses2AmbientSamples {
             get {
-                return Algorithm == 1;
+                return Algorithm == Protocol.Algorithm_Use2Samples;
             }
         }
     }
