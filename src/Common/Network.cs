@@ -270,7 +270,7 @@ namespace MaskFit.Common
             IntPtr temprow = (IntPtr)((long)buf + 4);
             for (int count = 0; count < rowCount; count++)
             {
-                IntPtr temprow2 = (IntPtr)(temprow + count * rowsize);
+                IntPtr temprow2 = temprow + count * rowsize;
                 MIB_IPADDRROW currow = (MIB_IPADDRROW)Marshal.PtrToStructure(temprow2, typeof(MIB_IPADDRROW));
              
                 // Only the first row is used. The address is stored in network byte order, and

@@ -721,7 +721,7 @@ namespace MaskFit.Common
 				}
 				catch (Exception e)
 				{
-					DebugPrintLineTimestamped(e.StackTrace.ToString());
+					DebugPrintLineTimestamped(e.StackTrace);
 				}
 			}
 				

@@ -582,8 +582,8 @@ namespace MaskFit.Forms.Database
         /// </summary>
         private void errorIndicationEventHandler(object sender, ErrorIndicationEventArgs e)
         {
-            Color fColor = (e.ErrorIndicationState == ErrorIndicationState.Highlight) ? (Color)Globals.DialogErrorRequiredForeColor : (Color)Globals.DialogNormalRequiredForeColor;
-            Color bColor = (e.ErrorIndicationState == ErrorIndicationState.Highlight) ? (Color)Globals.DialogErrorBackColor : (Color)Globals.DialogNormalBackColor;
+            Color fColor = (e.ErrorIndicationState == ErrorIndicationState.Highlight) ? Globals.DialogErrorRequiredForeColor : Globals.DialogNormalRequiredForeColor;
+            Color bColor = (e.ErrorIndicationState == ErrorIndicationState.Highlight) ? Globals.DialogErrorBackColor : Globals.DialogNormalBackColor;
 
             if (manufacturerHasError)
             {

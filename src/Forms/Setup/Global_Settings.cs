@@ -70,20 +70,20 @@ namespace MaskFit.Forms.Setup
 			// Any stored value that differs from item 0's current text selects item 1, unless it
 			// equals one of the listed literals, which are mapped back to item 0. This lets a
 			// value saved under another display language still pick the matching choice.
-			if (g.SaveFitTestsToDatabase != ((System.Object)saveFitTestsToDatabaseComboBox.Items[0]).ToString() && g.SaveFitTestsToDatabase != ((System.Object)saveFitTestsToDatabaseComboBox.Items[0]).ToString()) {
-				try1 = ((System.Object)saveFitTestsToDatabaseComboBox.Items[1]).ToString();
+			if (g.SaveFitTestsToDatabase != saveFitTestsToDatabaseComboBox.Items[0].ToString() && g.SaveFitTestsToDatabase != saveFitTestsToDatabaseComboBox.Items[0].ToString()) {
+				try1 = saveFitTestsToDatabaseComboBox.Items[1].ToString();
 				if (g.SaveFitTestsToDatabase == "Save all fit tests") {
-					try1 = ((System.Object)saveFitTestsToDatabaseComboBox.Items[0]).ToString();
+					try1 = saveFitTestsToDatabaseComboBox.Items[0].ToString();
 				} else if (g.SaveFitTestsToDatabase == "Sauvegarder tous les tests d'ajustement") {
-					try1 = ((System.Object)saveFitTestsToDatabaseComboBox.Items[0]).ToString();
+					try1 = saveFitTestsToDatabaseComboBox.Items[0].ToString();
 				} else if (g.SaveFitTestsToDatabase == "Guardar todas las pruebas") {
-					try1 = ((System.Object)saveFitTestsToDatabaseComboBox.Items[0]).ToString();
+					try1 = saveFitTestsToDatabaseComboBox.Items[0].ToString();
 				} else if (g.SaveFitTestsToDatabase == "Salvar todos os testes de ajustes") {
-					try1 = ((System.Object)saveFitTestsToDatabaseComboBox.Items[0]).ToString();
+					try1 = saveFitTestsToDatabaseComboBox.Items[0].ToString();
 				} else if (g.SaveFitTestsToDatabase == "全フィットテスト結果を保存します。") {
-					try1 = ((System.Object)saveFitTestsToDatabaseComboBox.Items[0]).ToString();
+					try1 = saveFitTestsToDatabaseComboBox.Items[0].ToString();
 				} else if (g.SaveFitTestsToDatabase == "保存全部密合度试验结果") {
-					try1 = ((System.Object)saveFitTestsToDatabaseComboBox.Items[0]).ToString();
+					try1 = saveFitTestsToDatabaseComboBox.Items[0].ToString();
 				}
 				saveFitTestsToDatabaseComboBox.SelectedItem = try1;
 			} else {
@@ -176,7 +176,7 @@ namespace MaskFit.Forms.Setup
 			// and case-sensitive, and 0 is returned when nothing matches.
 			int pIx = 0;
 			foreach (LanguageList p in (Config.Instance).GetLanguages()) {
-				if (p.Value.Equals(((System.Object)localId).ToString()))
+				if (p.Value.Equals(localId.ToString()))
 					return pIx;
 				pIx = pIx + 1;
 			}
@@ -268,7 +268,7 @@ namespace MaskFit.Forms.Setup
 			// Language.exe runs on every save, even when the language has not changed.
 			// UInt64.Parse throws if the selected value is not a plain unsigned number. The two
 			// 3000 ms waits can hold the form for up to about 6 seconds.
-			Process procLang = Process.Start("Language.exe", UInt64.Parse(newLangID.ToString()).ToString());
+			Process procLang = Process.Start("Language.exe", UInt64.Parse(newLangID).ToString());
 			procLang.WaitForExit(3000);
 			Thread.Sleep(3000);
 			Cursor.Current = Cursors.Default;
