@@ -662,8 +662,7 @@ namespace MaskFit.Common
 			writeCommandLine(command);
 			try
 			{
-				string result = getResponse();
-				return result;
+				return getResponse();
 			}
 			catch (TimeoutException)
 			{

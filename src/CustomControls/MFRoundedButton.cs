@@ -23,8 +23,7 @@ namespace MaskFit.CustomControls {
     /// </summary>
     public override String Text {
       get {
-        String result = String.Join("\n", this.lines);
-        return result;
+        return String.Join("\n", this.lines);
       }
       set {
         base.Text = value;

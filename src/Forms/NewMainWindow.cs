@@ -783,9 +783,7 @@ public class NewMainWindow : Form
 	/// gives step 2 of 4. Assumes a database is selected, which every caller ensures first.
 	/// </summary>
 	private string getStepTitle(FitTestStep step) {
-		string title = "";
-		title = Resources.FitTest + ": " + string.Format(Resources.FMT2_StepNOfM, (int)step, (int)FitTestStep.Finished - 1) + " | " + AppStatus.Current.SelectedDatabase.DatabaseName;
-		return title;
+		return Resources.FitTest + ": " + string.Format(Resources.FMT2_StepNOfM, (int)step, (int)FitTestStep.Finished - 1) + " | " + AppStatus.Current.SelectedDatabase.DatabaseName;
 	
 	}
 

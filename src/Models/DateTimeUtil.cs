@@ -34,8 +34,7 @@ namespace MaskFit.Models
             }
             // Parse is lenient and culture-dependent, so it accepts more than IsValidMFDate does.
             // It throws FormatException on unreadable text.
-            DateTime dt = DateTime.Parse(mfDate);
-            return dt;
+            return DateTime.Parse(mfDate);
         }
 
         /// <summary>
@@ -96,8 +95,7 @@ namespace MaskFit.Models
             {
                 return DateTime.Now;
             }
-            DateTime dt = DateTime.Parse(mfDateTime);
-            return dt;
+            return DateTime.Parse(mfDateTime);
         }
 
         /// <summary>

@@ -53,8 +53,7 @@ namespace MaskFit.Models
             }
             using (StreamReader reader = File.OpenText(fullName))
             {
-                String str = reader.ReadToEnd();
-                return str;
+                return reader.ReadToEnd();
             }
         }
 

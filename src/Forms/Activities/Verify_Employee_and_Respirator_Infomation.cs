@@ -2211,8 +2211,7 @@ namespace MaskFit.Forms.Activities
                 this.currentExerciseFrameIndex = 0;
             }
 
-            var image = imageFrames[this.currentExerciseFrameIndex];
-            return image;
+            return imageFrames[this.currentExerciseFrameIndex];
         }      
     }
 }

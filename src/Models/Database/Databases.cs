@@ -448,9 +448,7 @@ namespace MaskFit.Models.Database
                 return demoDatabase;
             }
 
-            Database database = databases.LoadDatabase(databaseName, true);
-
-            return database;
+            return databases.LoadDatabase(databaseName, true);
         }
 
 
