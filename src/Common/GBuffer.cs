@@ -151,7 +151,7 @@ namespace MaskFit.Common
 
 
 
-        private byte[] _bytes = new byte[1024];
+        private byte[] _bytes = new byte[Size];
 
         /// <summary>
         /// index is relative to Offset and is not checked against Length.

@@ -135,7 +135,7 @@ namespace MaskFit.Common
                 _buffers[_currBuffer].Clear();
                 // BeginRead requests up to 1024 bytes, so each Buffer's byte array must be at
                 // least that long.
-                _tcpStream.BeginRead(_buffers[_currBuffer].Bytes, 0, 1024, tcpStream_DidReadBytes, _tcpStream);
+                _tcpStream.BeginRead(_buffers[_currBuffer].Bytes, 0, Buffer.Size, tcpStream_DidReadBytes, _tcpStream);
             }
         }
 

@@ -119,13 +119,13 @@ namespace MaskFit.Common
                             }
 
                             // Break up the buffer into lines
-                            int lfIndex = -1;
+                            int crIndex = -1;
                             // A carriage return (0x0D) ends a line, and a line feed directly after
                             // it is consumed as well.
-                            while ((lfIndex = System.Array.IndexOf<byte>(currentBuffer.Bytes, 0xD, offset, bytesRead)) >= 0)
+                            while ((crIndex = System.Array.IndexOf<byte>(currentBuffer.Bytes, 0xD, offset, bytesRead)) >= 0)
                             {
-                                int relativeLfIndex = lfIndex - currentBuffer.Offset;
-                                int lineBytes = nextCurrentBuffer.Length + relativeLfIndex;
+                                int relativeCrIndex = crIndex - currentBuffer.Offset;
+                                int lineBytes = nextCurrentBuffer.Length + relativeCrIndex;
                                 byte[] lineBuffer = new byte[lineBytes];
 
                                 // precede line with any unterminated bytes
@@ -133,8 +133,8 @@ namespace MaskFit.Common
                                 nextCurrentBuffer.Consume(offsetInLine);
 
                                 // now append the rest of this entry
-                                currentBuffer.ReadBytes(lineBuffer, offsetInLine, relativeLfIndex);
-                                currentBuffer.Consume(relativeLfIndex + 1);
+                                currentBuffer.ReadBytes(lineBuffer, offsetInLine, relativeCrIndex);
+                                currentBuffer.Consume(relativeCrIndex + 1);
                                 if (currentBuffer.PeekNext() == 0xA)
                                     currentBuffer.Consume(1);
 

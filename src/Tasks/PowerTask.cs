@@ -79,7 +79,7 @@ namespace MaskFit.Tasks
         /// <summary>
         /// Starts at 1, so a switch that already reads 0 on the first poll counts as a press.
         /// </summary>
-        private int _lastPowerSwitch = 1;
+        private int _lastPowerSwitch = MaskFit.Common.Gpio.PowSW_Normal;
         private MaskFit.Common.Gpio _gpio;
         protected override void startTask()
         {
@@ -117,12 +117,12 @@ namespace MaskFit.Tasks
                 switch (_state)
                 {
                     case CheckingState.Checking:
-                        int state = _gpio.GetBit(59);
+                        int state = _gpio.GetBit(MaskFit.Common.Gpio.PowSW);
                         // Only a change to 0 counts as a press. A return to 1 just updates
                         // _lastPowerSwitch.
                         if (state != _lastPowerSwitch)
                         {
-                            if (state == 0)
+                            if (state == MaskFit.Common.Gpio.PowSW_Pressed)
                             {
                                 _state = CheckingState.WaitingForConfirmation;
 
