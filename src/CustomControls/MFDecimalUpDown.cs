@@ -348,15 +348,6 @@ namespace MaskFit.CustomControls
       _increments.Add(adaptiveInc);
     }
 
-    private void notifyValueChange()
-    {
-      if (_valueChanged != null)
-      {
-        EventArgs ea = new EventArgs();
-        _valueChanged(this, ea);
-      }
-    }
-
     String _labelFormat = "F0";
     /// <summary>
     /// A negative DecimalPlaces leaves plain "F", which uses the culture's default digit count.
