@@ -276,6 +276,12 @@ namespace MaskFit.Tests
                     dialog.Close();
                 }
             };
+            var closeMessages = new System.Windows.Forms.Timer { Interval = 100 };
+            closeMessages.Tick += (sender, e) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    box.DialogResult = DialogResult.OK;
+            };
             try
             {
                 var concentration = (TextBox)Ui.Field(form, "Cnt0textBox");
@@ -286,6 +292,17 @@ namespace MaskFit.Tests
                 Ui.Click(form, "setPumpButton_Click");
                 Assert.True(BoardFixture.PumpUntil(() => _board.State["wp1"].AsDouble == 321, 5000));
 
+                // The coefficient's Send takes a number only, and sends nothing but it.
+                closeMessages.Start();
+                var coefficient = (TextBox)Ui.Field(form, "CoefficienttextBox");
+                coefficient.Text = "abc";
+                Ui.Click(form, "SendBuuton_Click");
+                _board.Set("{\"wp1\":400}");
+                coefficient.Text = "2.5";
+                Ui.Click(form, "SendBuuton_Click");
+                Assert.Equal(2.5, _board.State["coeff"].AsDouble);
+                Assert.False(BoardFixture.PumpUntil(() => _board.State["wp1"].AsDouble != 400, 1000), "the pump value was sent again");
+
                 closeSettings.Start();
                 Ui.Click(form, "settingButton_Click");
                 Assert.Equal(3210, ((NumericUpDown)Ui.Field(form, "peltierUpDown")).Value);
@@ -295,6 +312,7 @@ namespace MaskFit.Tests
                 closeSettings.Dispose();
                 model.ModelSel = proMode;
                 Ui.Click(form, "quitApplicationButton_Click");
+                closeMessages.Dispose();
             }
         }
 

@@ -655,10 +655,16 @@ namespace MaskFit.Forms.Hidden
                 this._asyncTask.Wait();
             }
 
-            // The send runs on the UI thread, after any pending command has finished. It parses
-            // whatever the box holds, regardless of the range check in
+            // The send runs on the UI thread, after any pending command has finished. It sends
+            // any number the box holds, regardless of the range check in
             // CoefficienttextBox_Validated.
-            string sendCoeff = SerialCommand.Instance.SetCoeffValve(double.Parse(this.CoefficienttextBox.Text));
+            double coeff;
+            if (!double.TryParse(this.CoefficienttextBox.Text, out coeff))
+            {
+                MessageBox.Show("Input data is invalid. Please input data again.");
+                return;
+            }
+            string sendCoeff = SerialCommand.Instance.SetCoeffValve(coeff);
 
             // A reply that starts with "AE" counts as success. Substring(0, 2) needs a reply at
             // least 2 characters long.
@@ -671,8 +677,6 @@ namespace MaskFit.Forms.Hidden
             {
                 MessageBox.Show("Failed to send the input data.");
             }
-
-            this._asyncTask.Start();
         }
 
         private void CoefficienttextBox_Validated(object sender, EventArgs e)
@@ -739,9 +743,15 @@ namespace MaskFit.Forms.Hidden
                 this._asyncTask.Wait();
             }
 
-            // The send runs on the UI thread, after any pending command has finished. It parses
-            // whatever the box holds, regardless of the range check in LTCCoefftextBox_Validated.
-            string sendCoeff = SerialCommand.Instance.SetLTCCoeffValve(double.Parse(this.LTCCoefftextBox.Text));
+            // The send runs on the UI thread, after any pending command has finished. It sends
+            // any number the box holds, regardless of the range check in LTCCoefftextBox_Validated.
+            double coeff;
+            if (!double.TryParse(this.LTCCoefftextBox.Text, out coeff))
+            {
+                MessageBox.Show("Input data is invalid. Please input data again.");
+                return;
+            }
+            string sendCoeff = SerialCommand.Instance.SetLTCCoeffValve(coeff);
 
             // A reply that starts with "LTC" counts as success. Substring(0, 3) needs a reply at
             // least 3 characters long.
@@ -754,8 +764,6 @@ namespace MaskFit.Forms.Hidden
             {
                 MessageBox.Show("Failed to send the input data.");
             }
-
-            this._asyncTask.Start();
         }
 
         private void LTCCoefftextBox_Validated(object sender, EventArgs e)
