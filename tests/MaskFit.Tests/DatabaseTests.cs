@@ -217,6 +217,26 @@ namespace MaskFit.Tests
             try
             {
                 Load(usbName, DataSource.UsbStorage);
+                // A stick copy changed since it was loaded is warned of once, then written over.
+                string usbFile = "/Hard Disk/MaskFit/" + usbName + ".mfdb";
+                DateTime loaded = File.GetLastWriteTime(usbFile);
+                File.SetLastWriteTime(usbFile, loaded.AddMinutes(-5));
+                int warnings = 0;
+                using (var answer = new Timer { Interval = 100 })
+                {
+                    answer.Tick += (s, e) =>
+                    {
+                        foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                        {
+                            if (++warnings > 1) File.SetLastWriteTime(usbFile, loaded);   // ends a repeating warning
+                            box.DialogResult = DialogResult.OK;
+                        }
+                    };
+                    answer.Start();
+                    Assert.True(FormUtils.SavePeople(new People { LastName = "Usb", FirstName = "Una", IdNumber = "U-1" }, AppStatus.Current.SelectedDatabase));
+                }
+                Assert.Equal(1, warnings);
+                Assert.Contains(Databases.Instance.Get(usbName).People_Data, p => p.LastName == "Usb");
                 Load(sd.DatabaseName, DataSource.InternalSdCard);
             }
             finally

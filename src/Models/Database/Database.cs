@@ -515,10 +515,10 @@ namespace MaskFit.Models.Database
 									//写入前先读取最新的数据库，若相同继续写入；若不同弹出提示继续写入；跳出循环
 									while (usbCopyCheck == -1)
 									{
-										// Loops until a reload finds this name with an unchanged
-										// ExternalWriteDate. Each pass that finds no match, or a
-										// different date, shows the warning, waits one second and
-										// tries again.
+										// Loops until a reload finds this name. A pass that finds
+										// no match shows the warning, waits one second and tries
+										// again; a different ExternalWriteDate shows the warning
+										// once and the write goes on.
 										List<string> AllDBData = new List<string>();
 										//判断数据库是否相同
 										AllDBData = Databases.Instance.AllDatabaseNames();
@@ -554,7 +554,6 @@ namespace MaskFit.Models.Database
 												waring += string.Format(MaskFit.Properties.Resources.MSG_USBStorageChange, DatabaseName);
 												MessageBox.Show(waring, caption);
 												System.Threading.Thread.Sleep(1000);
-												usbCopyCheck = -1;
 												break;
 											default:
 												break;
