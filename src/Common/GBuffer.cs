@@ -29,11 +29,12 @@ namespace MaskFit.Common
         }
 
         /// <summary>
-        /// True when numBytes more would reach or pass Size, e.g. Length 1000 + 24 → true.
+        /// True when numBytes more, written after the data at Offset + Length, would reach or pass
+        /// Size, e.g. Offset 0, Length 1000 + 24 → true.
         /// </summary>
         public bool CannotAppendContiguously(int numBytes)
         {
-            return Length + numBytes >= Size;
+            return Offset + Length + numBytes >= Size;
         }
 
         public void Clear()

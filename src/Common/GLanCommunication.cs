@@ -84,6 +84,8 @@ namespace MaskFit.Common
                     _inputWaitHandle = new EventWaitHandle(false, EventResetMode.AutoReset);
                     // Start reading asynchronous from stream
                     startReadingFromStream();
+                    // SendUDP sends to the same host and port.
+                    _udpClient = new UdpClient(_hostname, _port);
                     return true;
                 }
                 else
@@ -232,6 +234,17 @@ namespace MaskFit.Common
                             // Several Sets before a wait count only once, which is why ReadLine
                             // empties the queue before it waits.
                             _inputWaitHandle.Set();
+                        }
+                        // A read with no CR leaves the older leftovers unused. They go in front of the
+                        // new bytes, which become the leftovers after the swap.
+                        if (otherBuffer.Length > 0)
+                        {
+                            var tail = new byte[otherBuffer.Length + inputBuffer.Length];
+                            int tailCount = otherBuffer.ReadBytes(tail, 0, otherBuffer.Length);
+                            inputBuffer.ReadBytes(tail, tailCount, inputBuffer.Length);
+                            tail.CopyTo(inputBuffer.Bytes, 0);
+                            inputBuffer.Offset = 0;
+                            inputBuffer.Length = tail.Length;
                         }
                     }
                 }

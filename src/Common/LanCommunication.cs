@@ -43,7 +43,7 @@ namespace MaskFit.Common
 
         public Boolean CannotAppendContiguously(int numBytes)
         {
-            return Length + numBytes >= Size;
+            return Offset + Length + numBytes >= Size;
         }
 
         public void Clear()
@@ -448,6 +448,17 @@ namespace MaskFit.Common
                                 readOffset = readBuffer.Offset;
                                 readLength = readBuffer.Length;
                             }
+                            // A read with no CR leaves the older leftovers unused. They go in front
+                            // of the new bytes, which become the leftovers after the swap.
+                            if (inputBuffer.Length > 0)
+                            {
+                                var tail = new byte[inputBuffer.Length + readBuffer.Length];
+                                int tailCount = inputBuffer.ReadBytes(tail, 0, inputBuffer.Length);
+                                readBuffer.ReadBytes(tail, tailCount, readBuffer.Length);
+                                tail.CopyTo(readBuffer.Bytes, 0);
+                                readBuffer.Offset = 0;
+                                readBuffer.Length = tail.Length;
+                            }
                         }
                         ok = false;
                     }
@@ -491,14 +502,16 @@ namespace MaskFit.Common
             do
             {
                 // A close seen by the read callback (or Disconnect) wakes or precedes this wait.
-                if (_connectionClosed || _inputWaitHandle == null)
+                // The handle is read once, since Disconnect can null the field meanwhile.
+                EventWaitHandle waitHandle = _inputWaitHandle;
+                if (_connectionClosed || waitHandle == null)
                 {
                     throw new System.ObjectDisposedException("Connection closed");
                 }
                 // Each wait lasts ReadTimeout ms (100 by default) and restarts after every signal,
                 // so the total wait can be longer. TimeoutException comes only when one full wait
                 // passes without a signal.
-                bool signalled = _inputWaitHandle.WaitOne(_readTimeoutMilliSec, false);
+                bool signalled = waitHandle.WaitOne(_readTimeoutMilliSec, false);
                 if (signalled)
                 {
                     // There should be lines to read since there is a signal

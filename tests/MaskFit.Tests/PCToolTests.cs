@@ -101,8 +101,9 @@ namespace MaskFit.Tests
                 Use(PCToolSettings.Connection.Serial);
                 Use(PCToolSettings.Connection.Lan);
                 PCToolTask task = PCToolTask.Instance;
+                // REMOTE1 comes over three reads.
                 string output = Run(() => task.Connect(), "--listen", Settings.Instance.PCToolSettings.PCToolPort.ToString(), "--settle", "0",
-                    "PINFO", "REMOTE1", "MACRO1,Normal,1,1,1,1", "@poll 60 ^AREPORT\\sF REPORT{m}", "LISTDBS",
+                    "PINFO", "@raw 52454d", "@raw 4f5445", "1", "MACRO1,Normal,1,1,1,1", "@poll 60 ^AREPORT\\sF REPORT{m}", "LISTDBS",
                     "@readdb SD " + name + ".mfdb " + read, "@writedb SD " + name + "W.mfdb " + db, "REMOTE0");
                 byte[] bytes = File.ReadAllBytes(db);
                 foreach (string reply in new[] { "PINFOOK", "REMOTEOK", "AMACRO", "AREPORT F,", "LISTDBSOK", "SD:" + name + ".mfdb:" + bytes.Length + "|" })
@@ -148,7 +149,9 @@ namespace MaskFit.Tests
         {
             Use(PCToolSettings.Connection.Lan);   // a fresh serial medium opens COM2 of this class
             Use(PCToolSettings.Connection.Serial);
-            string output = Run(() => true, "--serial", "COM2-pc", "REMOTE1", "BXY", "REMOTE0", "REMOTE1", "MACRO1,Normal,1,1,1,1", "@poll 60 ^AREPORT\\sF REPORT{m}", "REMOTE0");
+            // The first REMOTE1 comes as "REM" after a 1000-byte line, then "OTE1" with a 20-byte line in one write.
+            string junk = string.Concat(Enumerable.Repeat("58", 1000)) + "0d52454d", rest = "4f5445310d" + string.Concat(Enumerable.Repeat("59", 20)) + "0d";
+            string output = Run(() => true, "--serial", "COM2-pc", "@raw " + junk, "@raw " + rest, "BXY", "REMOTE0", "REMOTE1", "MACRO1,Normal,1,1,1,1", "@poll 60 ^AREPORT\\sF REPORT{m}", "REMOTE0");
             // While the macro runs (from its AMACRO to the last AREPORT P) only its replies reach the PC.
             string[] lines = output.Split('\n');
             int macro = Array.FindIndex(lines, line => line.StartsWith("AMACRO")), last = Array.FindLastIndex(lines, line => line.StartsWith("AREPORT P,"));
