@@ -164,9 +164,9 @@ namespace MaskFit.Common
 
         public double GetCoeffValve()
         {
-            List<String> items = SendAndReceive("E", 1);
             try
             {
+                List<String> items = SendAndReceive("E", 1);
                 // The reply is "E" followed by the value, so "E1.25" gives 1.25. A reply with any
                 // other first letter gives 0.0.
                 if (items == null || (items.Count != 1) || (!items[0].Substring(0, 1).Equals("E")))
@@ -200,9 +200,9 @@ namespace MaskFit.Common
         }
         public double GetLTCCoeffValve()
         {
-            List<String> items = SendAndReceive("LTC", 1);
             try
             {
+                List<String> items = SendAndReceive("LTC", 1);
                 // Same scheme with a three-letter prefix: "LTC0.8" gives 0.8.
                 if (items == null || (items.Count != 1) || (!items[0].Substring(0, 3).Equals("LTC")))
                 {

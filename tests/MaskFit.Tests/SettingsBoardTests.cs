@@ -51,6 +51,8 @@ namespace MaskFit.Tests
                 Assert.True(f.HasError);
                 Assert.False(sc.ValveToAmbient());
                 Assert.Equal("", sc.GetSerialNumber());
+                Assert.Equal(0.0, sc.GetCoeffValve());
+                Assert.Equal(0.0, sc.GetLTCCoeffValve());
             }
             finally
             {
