@@ -235,8 +235,8 @@ namespace MaskFit.Common
                             // empties the queue before it waits.
                             _inputWaitHandle.Set();
                         }
-                        // A read with no CR leaves the older leftovers unused. They go in front of the
-                        // new bytes, which become the leftovers after the swap.
+                        // A read with no CR leaves the older leftovers unused. They go in front of
+                        // the new bytes, which become the leftovers after the swap.
                         if (otherBuffer.Length > 0)
                         {
                             var tail = new byte[otherBuffer.Length + inputBuffer.Length];
