@@ -239,12 +239,7 @@ namespace MaskFit.Common
                         // the new bytes, which become the leftovers after the swap.
                         if (otherBuffer.Length > 0)
                         {
-                            var tail = new byte[otherBuffer.Length + inputBuffer.Length];
-                            int tailCount = otherBuffer.ReadBytes(tail, 0, otherBuffer.Length);
-                            inputBuffer.ReadBytes(tail, tailCount, inputBuffer.Length);
-                            tail.CopyTo(inputBuffer.Bytes, 0);
-                            inputBuffer.Offset = 0;
-                            inputBuffer.Length = tail.Length;
+                            inputBuffer.Prepend(otherBuffer);
                         }
                     }
                 }

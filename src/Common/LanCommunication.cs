@@ -98,6 +98,20 @@ namespace MaskFit.Common
         }
 
         /// <summary>
+        /// Puts the bytes of older in front of this buffer's own, which then start at index 0. older
+        /// is left as it is. Together they must fit in Size, else this throws.
+        /// </summary>
+        public void Prepend(Buffer older)
+        {
+            var joined = new byte[older.Length + Length];
+            int olderCount = older.ReadBytes(joined, 0, older.Length);
+            ReadBytes(joined, olderCount, Length);
+            joined.CopyTo(_bytes, 0);
+            Offset = 0;
+            Length = joined.Length;
+        }
+
+        /// <summary>
         /// Returns 0 when empty, so a caller's check for LF simply fails.
         /// </summary>
         public Byte PeekNext()
@@ -452,12 +466,7 @@ namespace MaskFit.Common
                             // of the new bytes, which become the leftovers after the swap.
                             if (inputBuffer.Length > 0)
                             {
-                                var tail = new byte[inputBuffer.Length + readBuffer.Length];
-                                int tailCount = inputBuffer.ReadBytes(tail, 0, inputBuffer.Length);
-                                readBuffer.ReadBytes(tail, tailCount, readBuffer.Length);
-                                tail.CopyTo(readBuffer.Bytes, 0);
-                                readBuffer.Offset = 0;
-                                readBuffer.Length = tail.Length;
+                                readBuffer.Prepend(inputBuffer);
                             }
                         }
                         ok = false;
